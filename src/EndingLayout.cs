@@ -1,0 +1,83 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections.Generic;
+
+public class EndingLayout : BasicUIController
+{
+    public Text Clean;
+    public Text Cancel;
+	public Text Text_TW;
+
+	void Start ()
+    {
+	
+	}
+	
+	// Update is called once per frame
+	void Update ()
+    {
+	
+	}
+
+    /// <summary>
+    /// Labels are refreshed on every enable so that a language change is picked up.
+    /// </summary>
+    void OnEnable()
+    {
+        Clean.text = Singleton<TableManager>.Instance._LocalizationTextTable[2090].textDic[Singleton<Player>.Instance._CurrentLanguage];
+        Cancel.text = Singleton<TableManager>.Instance._LocalizationTextTable[2091].textDic[Singleton<Player>.Instance._CurrentLanguage];
+    }
+
+    /// <summary>
+    /// The clean ending expires all events, clears the listed tile effects and toxicity, and kills
+    /// every monster with ID 49; it then marks the game ended.
+    /// </summary>
+    public void OnClean()
+    {
+        // Both endings count toward the same achievement.
+        Singleton<Player>.Instance._playerData.AchievementCounter[(int)AchievementCounter.The_Origin]++;
+
+        Singleton<Player>.Instance.achievementChecker(AchievementCounter.The_Origin);
+        Singleton<AnalyticsManager>.Instance.LogEvent(AnalyticsEventCategory.Ending, "Ending", "Clean",0);
+		foreach (EventData current in Singleton<Player>.Instance._EventManager._EventDataList)
+		{
+			current._Expired = true;
+		}
+		List<TileGround> allTileGround = Singleton<Player>.Instance.GetAllTileGround();
+		foreach (TileGround current2 in allTileGround)
+		{
+			current2.RemoveEffect(TileGroundEffectType.Ape);
+			current2.RemoveEffect(TileGroundEffectType.Hotel);
+			current2.RemoveEffect(TileGroundEffectType.Reserve);
+			current2._TileGroundData._Toxic = 0;
+		}
+		Singleton<ToxicEffectControl>.Instance.SetToxicEffectDirty();
+		List<MonsterData> monsterDataByID = Singleton<Player>.Instance.GetMonsterDataByID(49);
+		for (int i = 0; i < monsterDataByID.Count; i++)
+		{
+			monsterDataByID[i].Die();
+		}
+        Singleton<Player>.Instance._playerData.IsEnd = true;
+        // The UI closes before the rating popup opens, which is shown only to players who have not
+        // rated.
+        CloseUI();
+        if (!Singleton<Player>.Instance._playerData.HasRate)
+        {
+            Singleton<UIManager>.Instance.GetUIController<UIRatingPopUp>(UITAG.Rating).OpenUI();
+        }
+    }
+
+    public void OnCancel()
+    {
+        Singleton<Player>.Instance._playerData.AchievementCounter[(int)AchievementCounter.The_Origin]++;
+
+        Singleton<Player>.Instance.achievementChecker(AchievementCounter.The_Origin);
+        Singleton<AnalyticsManager>.Instance.LogEvent(AnalyticsEventCategory.Ending, "Ending", "Cancel",0);
+        Singleton<Player>.Instance._playerData.IsEnd = true;
+        CloseUI();
+        if (!Singleton<Player>.Instance._playerData.HasRate)
+        {
+            Singleton<UIManager>.Instance.GetUIController<UIRatingPopUp>(UITAG.Rating).OpenUI();
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Fills the title from localization entry 2143 each time the panel opens.
+/// </summary>
+public class XmasAnnoucement : BasicUIController {
+
+    public Text title;
+    public Text contentTotal;
+
+    public void UpdateUI()
+    {
+        title.text = Singleton<TableManager>.Instance._LocalizationTextTable[2143].textDic[Singleton<Player>.Instance._CurrentLanguage];
+        // The text of entry 2144 is read into content and then not used.
+        string content = Singleton<TableManager>.Instance._LocalizationTextTable[2144].textDic[Singleton<Player>.Instance._CurrentLanguage];
+    }
+
+    public override bool OpenUI()
+    {
+        base.OpenUI();
+        UpdateUI();
+        return true;
+    }
+
+    public override bool CloseUI()
+    {
+        base.CloseUI();
+        return true;
+    }
+
+    public void OnClickUI()
+    {
+        OpenUI();
+    }
+    public void OnClickClose()
+    {
+        CloseUI();
+    }
+}
