@@ -185,14 +185,6 @@ public enum GameState
     EGS_Newbie = 7,
 }
 
-public enum GrantState
-{
-    Internet = 0,
-    AccessNetwork = 1,
-    WriteExternalStorage = 2,
-    ReadExternalStorage = 3,
-}
-
 /// <summary>
 /// Most terrains take four consecutive values, numbered _1 to _4. Snow and Rock take a single value
 /// each.
