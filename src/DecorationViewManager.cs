@@ -97,7 +97,7 @@ public class DecorationViewManager : Singleton<DecorationViewManager>
 	{
 		CurrentDecorationID = itemID;
 		string content = Singleton<TableManager>.Instance._LocalizationTextTable[2133].textDic[Singleton<Player>.Instance._CurrentLanguage];
-		Singleton<UIManager>.Instance.GetUIController<TextPopUp>(UITAG.TextPopUp).show(content, YesForDecoration, null, _CloseAllSubUI: true, _hideHomeScreen: false);
+		Singleton<UIManager>.Instance.GetUIController<TextPopUp>(UITAG.TextPopUp).show(content, YesForDecoration, null, true, false);
 	}
 
 	public void YesForDecoration()
@@ -108,8 +108,8 @@ public class DecorationViewManager : Singleton<DecorationViewManager>
 		// x 14.9 gives column 10.
 		int playerCoorX = (int)(Camera.main.transform.position.x / 1.49f);
 		int playerCoorY = (int)(Camera.main.transform.position.y / 1.71f);
-		Singleton<UIManager>.Instance.worldMapGrid.DisplayVisibleGrid(playerCoorX, playerCoorY, isBlue: true);
-		Singleton<UIManager>.Instance.HideHomeScreen(isHide: true, isNeedShowUI: false, isWorldMapShow: true);
+		Singleton<UIManager>.Instance.worldMapGrid.DisplayVisibleGrid(playerCoorX, playerCoorY, true);
+		Singleton<UIManager>.Instance.HideHomeScreen(true, false, true);
 	}
 
 	/// <summary>

@@ -105,7 +105,7 @@ public class GameController : Singleton<GameController> {
     }
 
     if (Input.GetKeyDown(KeyCode.Escape)) {
-      if (Singleton<UIManager>.Instance.CurrentOpenedNormalUI == UITAG.DUMMY) {
+      if (Singleton<UIManager>.Instance.CurrentOpenedNormalUI == UITAG.None) {
         Singleton<Player>.Instance.SaveRecord();
         Application.Quit();
       }

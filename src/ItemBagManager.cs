@@ -423,7 +423,7 @@ public class ItemBagManager : Singleton<ItemBagManager>
 			// View index is 1-based against SkinCondition, so index 0 skips the check.
 			if (newMon._ViewIndex > 0 && newMon._MonsterTableData.SkinCondition[newMon._ViewIndex - 1] == 1)
 			{
-				Player.Instance._playerData.AchievementCounter[(int)AchievementCounter.decoratedLuckySeventeen]++;
+				Player.Instance._playerData.AchievementCounter[(int)AchievementCounter.Stylist]++;
 			}
 			//check achi
 			Player.Instance.achievementChecker(AchievementCounter.Stylist);

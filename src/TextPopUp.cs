@@ -36,6 +36,14 @@ public class TextPopUp : BasicUIController {
 		}
 	}
 
+	public void show(string text) {
+		show(text, null, null, true, true);
+	}
+
+	public void show(string text, Action yes, Action no = null) {
+		show(text, yes, no, true, no == null);
+	}
+
 	public void yesActionFunc() {
 		if (yesAction != null) {
 			yesAction.Invoke();

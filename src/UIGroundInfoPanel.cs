@@ -268,7 +268,7 @@ public class UIGroundInfoPanel : BasicUIController
     public void OnClickRain()
     {
         var result = tagetInfoTileGround.Rain();
-        if(result == ERROR_CODE.NO_ERROR)
+        if(result == ERROR_CODE.SUCCESS)
         {
             tagetInfoTileGround.PlayRainAnimation();
             if (Singleton<GameController>.Instance.newbieManager)
@@ -306,7 +306,7 @@ public class UIGroundInfoPanel : BasicUIController
     public void OnClickSun()
     {
         var result = tagetInfoTileGround.Sun();
-        if (result == ERROR_CODE.NO_ERROR)
+        if (result == ERROR_CODE.SUCCESS)
         {
             tagetInfoTileGround.PlaySunAnimation();
             // Reports to the same newbie hook used by rain.

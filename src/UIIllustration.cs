@@ -409,7 +409,7 @@ public class UIIllustration : BasicUIController
 			AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 			jo.Call("share", currentImagePath);
 			Player.Instance._playerData.AchievementCounter[(int)AchievementCounter.Anchorperson]++;
-			Player.Instance.achievementChecker(AchievementCounter.Anchorperson, null);
+			Player.Instance.achievementChecker(AchievementCounter.Anchorperson);
 		}
 		else
 		{

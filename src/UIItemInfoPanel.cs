@@ -37,8 +37,8 @@ public class UIItemInfoPanel : MonoBehaviour
 		}
 		// IntroID is stored as a string and must parse as an int to look up the description.
 		intro.text = TableManager.Instance._LocalizationTextTable[int.Parse(TableManager.Instance._ItemTable[itemId].IntroID)].textDic[Player.Instance._CurrentLanguage];
-		// Items of NoneFunction have nothing to run, so the use button is hidden.
-		if (TableManager.Instance._ItemTable[itemId].FunctionType == ItemFunctionType.NoneFunction)
+		// Items of function None have nothing to run, so the use button is hidden.
+		if (TableManager.Instance._ItemTable[itemId].FunctionType == ItemFunctionType.None)
 		{
 			useButton.SetActive(false);
 		}

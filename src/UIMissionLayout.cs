@@ -51,7 +51,7 @@ public class UIMissionLayout : BasicUIController
     private void UpdateMission()
     {
         // With no mission the widgets keep whatever they last showed.
-        if (Player.Instance._playerData.missionData.missionType == MissionType.MT_None)
+        if (Player.Instance._playerData.missionData.missionType == MissionType.None)
             return;
 
         // Incomplete missions show cancel and confirm; complete ones show only the reward button.

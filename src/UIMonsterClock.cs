@@ -332,7 +332,7 @@ public class UIMonsterClock : BasicUIController
         {
             SetToAnswerPage();
         }
-        else if (player._playerData.NextMonsterState == SearchMonsterState.NONE)
+        else if (player._playerData.NextMonsterState == SearchMonsterState.None)
         {
             SearchLayout.SetActive(true);
             BoostLayout.SetActive(false);

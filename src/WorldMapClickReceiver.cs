@@ -235,7 +235,7 @@ public class WorldMapClickReceiver : MonoBehaviour {
                     Singleton<UIManager>.Instance.HideHomeScreen(false, false, false);
                 }
             }
-            else if (Singleton<GameController>.Instance.CurrentControlState == ControlState.ECS_ControlNone)
+            else if (Singleton<GameController>.Instance.CurrentControlState == ControlState.ECS_None)
             {
 
                 if (touchCanceled == false && isMouseDown)

@@ -52,7 +52,7 @@ public class windmill : MonoBehaviour {
             // Taps count only during gameplay, and only in the normal or rain control state.
             if (Singleton<GameController>.Instance.CurrentGameState != GameState.EGS_Gameplay)
                 return;
-            if(Singleton<GameController>.Instance.CurrentControlState != ControlState.ECS_Normal
+            if(Singleton<GameController>.Instance.CurrentControlState != ControlState.ECS_None
                 && Singleton<GameController>.Instance.CurrentControlState != ControlState.ECS_ControlRain)
                 return;
 

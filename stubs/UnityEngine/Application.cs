@@ -1,6 +1,8 @@
-// Stand-in for UnityEngine.Application: the log event and the data folder, which the setting
-// GAME_DATA_PATH points at (a folder under the working directory by default).
+// Stand-in for UnityEngine.Application: the log event, the data folder (the setting GAME_DATA_PATH
+// points at it; a folder under the working directory by default), the app's version, the system
+// language (English), and the addresses OpenURL was asked to open and Quit, which are recorded.
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -12,6 +14,21 @@ namespace UnityEngine
         public static event LogCallback logMessageReceived;
 
         internal static void Report(string condition, string stackTrace, LogType type) => logMessageReceived?.Invoke(condition, stackTrace, type);
+
+        public static string version => AndroidJavaObject.VersionName;
+        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+
+        /// <summary>The addresses the game opened, in order.</summary>
+        public static readonly List<string> OpenedURLs = new List<string>();
+        public static bool isQuitting { get; private set; }
+
+        public static void OpenURL(string url)
+        {
+            OpenedURLs.Add(url);
+            Debug.Log("Open URL: " + url);
+        }
+
+        public static void Quit() => isQuitting = true;
 
         public static string persistentDataPath
         {

@@ -21,7 +21,7 @@ namespace UnityEngine
         {
             for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(Fields))
-                    if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && Serializable(f.FieldType))
+                    if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && Serializable(f.FieldType))
                         yield return f;
         }
 
@@ -68,7 +68,10 @@ namespace UnityEngine
                 go.transform.SetParent(owner.transform, false);
                 if (t == typeof(GameObject)) return go;
                 if (typeof(Transform).IsAssignableFrom(t)) return go.transform;
-                return go.AddComponent(t);
+                var component = go.AddComponent(t);
+                // A blank collider has no shape: nothing is hit through it.
+                if (component is Collider2D collider) collider.enabled = false;
+                return component;
             }
             var asset = (Object)Activator.CreateInstance(t, true);
             asset.name = name;
@@ -145,7 +148,7 @@ namespace UnityEngine
             {
                 var copy = Activator.CreateInstance(value.GetType(), true);
                 foreach (var f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    if (!f.IsNotSerialized) f.SetValue(copy, Copy(f.GetValue(value)));
+                    if (!f.IsDefined(typeof(NonSerializedAttribute))) f.SetValue(copy, Copy(f.GetValue(value)));
                 return copy;
             }
             return value;
