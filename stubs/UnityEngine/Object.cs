@@ -64,13 +64,15 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
         /// <summary>The components of that type on active objects of the scene.</summary>
-        public static T[] FindObjectsOfType<T>() where T : Object
+        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
+
+        public static Object[] FindObjectsOfType(Type type)
         {
-            var result = new List<T>();
+            var result = new List<Object>();
             foreach (var go in PlayerLoop.SceneObjects())
                 if (go.activeInHierarchy)
                     foreach (var c in go.components)
-                        if (c is T t && c) result.Add(t);
+                        if (type.IsInstanceOfType(c) && c) result.Add(c);
             return result.ToArray();
         }
     }

@@ -78,8 +78,10 @@ namespace UnityEngine
                 if (mb.isActiveAndEnabled) Send(mb, "OnApplicationPause", new object[] { paused });
         }
 
+        /// <summary>The app leaves the foreground (paused, as a phone does) and quits.</summary>
         public static void Quit()
         {
+            Pause(true);
             foreach (var mb in behaviours.ToArray())
                 if (!mb.destroyed) Send(mb, "OnApplicationQuit", null);
         }
