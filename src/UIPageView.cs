@@ -101,10 +101,10 @@ public class UIPageView : MonoBehaviour
 
     public void AddItem(int page, GameObject item)
     {
-        // Items for a page index that does not exist are ignored.
-        if (pages.Count <= page) return;
+        // Pages are numbered from 1 here; items for a page that does not exist are ignored.
+        if (pages.Count < page) return;
 
-        item.transform.SetParent(pages[page].transform);
+        item.transform.SetParent(pages[page - 1].transform);
         item.transform.localScale = Vector3.one;
     }
 
