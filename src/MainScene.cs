@@ -123,7 +123,14 @@ public class MainScene : MonoBehaviour
         UIItemBag bag = ui.GetUIController<UIItemBag>(UITAG.ItemBag);
         bag.infoPanel = Add<UIItemInfoPanel>("InfoPanel", bag.transform);
         bag.pageview = PageView(bag.transform);
-        ui.GetUIController<UIIllustration>(UITAG.Illustration).pageview = PageView(ui.GetUIController<UIIllustration>(UITAG.Illustration).transform);
+        UIIllustration guide = ui.GetUIController<UIIllustration>(UITAG.Illustration);
+        guide.pageview = PageView(guide.transform);
+        // The group photo's camera shows a node for each creature; the snapshot types its signature.
+        GroupPhotoCamera group = guide.GroupCameraPrefab.AddComponent<GroupPhotoCamera>();
+        foreach (int id in new CSVReader<MonsterTableData>().loadTable(tables.MonsterCSVFile).Keys)
+            new GameObject(string.Format("Animal{0:000}", id)).transform.SetParent(group.MonsterNode.transform, false);
+        SnapShotEffect snap = ui.snapEffectPrefab.AddComponent<SnapShotEffect>();
+        snap.signature = Add<Text>("signature", snap.transform).gameObject.AddComponent<UITextTypeEffect>();
         UIStore store = ui.GetUIController<UIStore>(UITAG.Store);
         store.Diamondpageview = PageView(store.transform);
         store.productPageview = PageView(store.transform);
