@@ -4,7 +4,7 @@
 //   wait S              run frames for S seconds of game time
 //   tap X Y             a touch at screen point X,Y: down in one frame, up in the next
 //   click Type.Method [args]   a button press: that public handler of the scene's active object of
-//                       that type (ints, floats, bools, strings)
+//                       that type (ints, floats, bools, strings; null for an object)
 //   show                the game and UI state, the camera and each active Text with its object's name
 //   quit                OnApplicationQuit, then exit
 using System;
@@ -68,7 +68,8 @@ static class Program
         ParameterInfo[] parameters = method.GetParameters();
         object[] args = new object[parameters.Length];
         for (int i = 0; i < args.Length; i++)
-            args[i] = Convert.ChangeType(words[i + 2], parameters[i].ParameterType, CultureInfo.InvariantCulture);
+            args[i] = words[i + 2] == "null" && !parameters[i].ParameterType.IsValueType ? null
+                : Convert.ChangeType(words[i + 2], parameters[i].ParameterType, CultureInfo.InvariantCulture);
         method.Invoke(target, args);
     }
 
