@@ -117,6 +117,10 @@ public class MainScene : MonoBehaviour
         ui.loading = Add<UILoading>("Loading", ui.transform);
         ui.loading.gameObject.SetActive(false);
         ui.hintLabel = Add<UIHintLabel>("HintLabel", ui.transform);
+        // The banner's clips: sliding in ends by calling DelaySlideOut, leaving by calling endOfEvent.
+        ui.hintLabel.animator = ui.hintLabel.gameObject.AddComponent<Animator>();
+        ui.hintLabel.animator.AddClipEvent("SlideIn", 0.5f, "DelaySlideOut");
+        ui.hintLabel.animator.AddClipEvent("Leave", 0.5f, "endOfEvent");
         ui.gainEffect = Add<GainEffectArea>("GainEffect", ui.transform);
         ui.timeLineUI = ui.GetUIController<TimeLineUIController>(UITAG.Timeline);
 

@@ -15,6 +15,7 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<(Object obj, double at)> pendingDestroys = new List<(Object, double)>();
         static readonly List<Action> deferred = new List<Action>();
+        static readonly List<(Action action, double at)> timed = new List<(Action, double)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static GameObject mouseTarget;
 
@@ -25,6 +26,12 @@ namespace UnityEngine
             var calls = deferred.ToArray();
             deferred.Clear();
             foreach (var call in calls) Guard(call);
+            foreach (var entry in timed.ToArray())
+                if (entry.at <= Time.timeAsDouble)
+                {
+                    timed.Remove(entry);
+                    Guard(entry.action);
+                }
 
             DispatchMouse();
 
@@ -72,6 +79,9 @@ namespace UnityEngine
         /// <summary>Calls the action at the start of the next frame, as an asynchronous callback would arrive.</summary>
         public static void Post(Action action) => deferred.Add(action);
 
+        /// <summary>Calls the action at the start of the first frame after delay seconds of game time.</summary>
+        public static void Post(Action action, float delay) => timed.Add((action, Time.timeAsDouble + delay));
+
         public static void Pause(bool paused)
         {
             foreach (var mb in behaviours.ToArray())
@@ -95,6 +105,7 @@ namespace UnityEngine
             coroutines.Clear();
             pendingDestroys.Clear();
             deferred.Clear();
+            timed.Clear();
             mouseTarget = null;
             Time.Reset();
             Input.Reset();

@@ -109,16 +109,30 @@ namespace UnityEngine
         public Material material;
     }
 
-    /// <summary>Records the parameters it is given and the triggers it fired, in order.</summary>
+    /// <summary>
+    /// Records the parameters it is given and the triggers it fired, in order. The scene's animation
+    /// clips are not here: a clip's events are added with AddClipEvent, and a trigger that starts the
+    /// clip sends each event's function to the animator's object after its time.
+    /// </summary>
     public class Animator : Behaviour
     {
+        readonly List<(string trigger, float time, string function)> clipEvents = new List<(string, float, string)>();
+
+        public void AddClipEvent(string trigger, float time, string functionName) => clipEvents.Add((trigger, time, functionName));
+
         public float speed = 1f;
         public RuntimeAnimatorController runtimeAnimatorController;
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         public readonly List<string> triggers = new List<string>();
 
-        public void SetTrigger(string name) => triggers.Add(name);
+        public void SetTrigger(string name)
+        {
+            triggers.Add(name);
+            foreach (var e in clipEvents)
+                if (e.trigger == name)
+                    PlayerLoop.Post(() => { if (this) gameObject.SendMessage(e.function); }, e.time);
+        }
         public void ResetTrigger(string name) => triggers.Remove(name);
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
