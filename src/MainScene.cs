@@ -92,6 +92,11 @@ public class MainScene : MonoBehaviour
         BoxCollider2D mapCollider = receiver.gameObject.AddComponent<BoxCollider2D>();
         mapCollider.offset = new Vector2(14, 10);
         mapCollider.size = new Vector2(30, 22);
+        // The hotel's diamonds and the hunters' sign stand on the island.
+        HotelView hotel = Add<HotelView>("Hotel", root);
+        hotel.transform.position = new Vector3(9, 15, -1);
+        hotel.gameObject.AddComponent<BoxCollider2D>();
+        Add<HunterView>("Hunter", root).transform.position = new Vector3(22, 15, -1);
         WorldMapGrid worldMapGrid = Add<WorldMapGrid>("WorldMapGrid", root);
         receiver.worldMapGrid = worldMapGrid;
 
