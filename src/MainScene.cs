@@ -148,6 +148,12 @@ public class MainScene : MonoBehaviour
         ui.GetUIController<UIPrideLayout>(UITAG.PrideLayout).pageview = PageView(ui.GetUIController<UIPrideLayout>(UITAG.PrideLayout).transform);
         ui.GetUIController<UIInformation>(UITAG.UIInformation).pageview = PageView(ui.GetUIController<UIInformation>(UITAG.UIInformation).transform);
 
+        // The settings screen's labels take their texts (2400 on) in the player's language.
+        UISetting setting = ui.GetUIController<UISetting>(UITAG.Setting);
+        Text[] labels = { setting.title, setting.musicLabel, setting.seLabel, setting.informLabel, setting.languageLabel, setting.versionLabel, setting.aboutUs, setting.GameInfo };
+        for (int i = 0; i < labels.Length; i++)
+            labels[i].GetComponent<TextAdjustment>().m_saver.TextID = 2400 + i;
+
         UIMonsterClock clock = ui.GetUIController<UIMonsterClock>(UITAG.MonsterClock);
         Fill(clock.ConfirmIcon, 8, clock.ConfirmLayout.transform, "ConfirmIcon");
         Fill(clock.BoostIcon, 8, clock.BoostLayout.transform, "BoostIcon");

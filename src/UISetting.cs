@@ -92,7 +92,7 @@ public class UISetting : BasicUIController
         string text = string.Empty;
         switch(Singleton<Player>.Instance._CurrentLanguage)
         {
-            case SystemLanguage.ChineseTraditional: text = "繁體中文"; break;
+            case SystemLanguage.Chinese: text = "繁體中文"; break;
             case SystemLanguage.English: text = "English"; break;
             case SystemLanguage.ChineseSimplified: text = "簡体中文"; break;
             case SystemLanguage.Japanese: text = "日本語"; break;
@@ -136,7 +136,7 @@ public class UISetting : BasicUIController
 
         string language = string.Empty;
 
-        if (Singleton<Player>.Instance._playerData.currentLanguage == SystemLanguage.ChineseTraditional ||
+        if (Singleton<Player>.Instance._playerData.currentLanguage == SystemLanguage.Chinese ||
             Singleton<Player>.Instance._playerData.currentLanguage == SystemLanguage.ChineseSimplified)
         {
          

@@ -34,7 +34,7 @@ public class TableTests
         Assert.Equal(1000, tables.GetWaterRankTableByID(5).MinWater);
         Assert.Equal(ItemFunctionType.Meteor, tables._ItemTable[1].FunctionType);
         Assert.Equal(3, tables._ItemTable[2004].LastingTime);
-        Assert.Equal("Not enough diamonds.", tables._LocalizationTextTable[2029].textDic[SystemLanguage.German]);
+        Assert.Equal("Nicht genug Diamanten.", tables._LocalizationTextTable[2029].textDic[SystemLanguage.German]);
         Assert.Equal(3, tables._ProbabilityTable[3].probabilityList.Count);
         Assert.NotEqual(0, tables._DailyRewardsTable[7].bigDay);
         Assert.Equal(5, tables.GetAchievementTableByID((int)AchievementCounter.Stylist).Target.Length);
