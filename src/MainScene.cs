@@ -54,6 +54,9 @@ public class MainScene : MonoBehaviour
 
         GlobalDefine define = Add<GlobalDefine>("GlobalDefine", root);
         Fill(define._EmotionPrefabs, Enum.GetValues(typeof(EmotionType)).Length, root, "Emotion");
+        // A shooting star is tapped through its collider.
+        define.shootingStarPrefab = Resources.Load<GameObject>("Prefabs/ShootingStarObject");
+        define.shootingStarPrefab.AddComponent<BoxCollider2D>();
         Player player = Add<Player>("Player", root);
         GameController controller = Add<GameController>("GameController", root);
         foreach (Type manager in new[] { typeof(ItemBagManager), typeof(GachaManager), typeof(TimeLineManager), typeof(MonsterViewManager),
@@ -144,7 +147,10 @@ public class MainScene : MonoBehaviour
         store.Diamondpageview = PageView(store.transform);
         store.productPageview = PageView(store.transform);
         Fill(store.StoreGrids, 3, store.transform, "StoreGrid");
-        ui.GetUIController<UIXmas>(UITAG.Xmas).pageview = PageView(ui.GetUIController<UIXmas>(UITAG.Xmas).transform);
+        UIXmas xmas = ui.GetUIController<UIXmas>(UITAG.Xmas);
+        xmas.pageview = PageView(xmas.transform);
+        Add<UIXmasObjectPage>("XmasObjectPage", xmas.transform);
+        Add<XmasAnnoucement>("XmasAnnoucement", xmas.transform).DisplayType = UIDisplayType.PopUp;
         ui.GetUIController<UIPrideLayout>(UITAG.PrideLayout).pageview = PageView(ui.GetUIController<UIPrideLayout>(UITAG.PrideLayout).transform);
         ui.GetUIController<UIInformation>(UITAG.UIInformation).pageview = PageView(ui.GetUIController<UIInformation>(UITAG.UIInformation).transform);
 

@@ -12,8 +12,8 @@ public class XmasAnnoucement : BasicUIController {
     public void UpdateUI()
     {
         title.text = Singleton<TableManager>.Instance._LocalizationTextTable[2143].textDic[Singleton<Player>.Instance._CurrentLanguage];
-        // The text of entry 2144 is read into content and then not used.
         string content = Singleton<TableManager>.Instance._LocalizationTextTable[2144].textDic[Singleton<Player>.Instance._CurrentLanguage];
+        contentTotal.text = content;
     }
 
     public override bool OpenUI()

@@ -46,9 +46,10 @@ public abstract class GameTest : IDisposable
     protected static void Start() => new GameObject("MainScene").AddComponent<MainScene>();
 
     /// <summary>A new game up to Gameplay: no cloud restore, the opening skipped, the tutorial closed.</summary>
-    protected static void NewGame()
+    protected static void NewGame(Action beforeFirstFrame = null)
     {
         Start();
+        beforeFirstFrame?.Invoke();
         Wait(1);
         Find<TextPopUp>().noActionFunc();
         Frames(2);

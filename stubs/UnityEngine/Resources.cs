@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Resources and TextAsset: a TextAsset is read from Resources/<path>.csv or
 // .txt beside the game's assembly (null when there is none); art and prefabs are blank placeholders.
+// A prefab named after one of the game's scripts holds that script, as the missing prefab did.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,7 +30,13 @@ namespace UnityEngine
                     if (File.Exists(file + ext)) asset = new TextAsset(File.ReadAllText(file + ext)) { name = Path.GetFileName(path) };
                 if (asset == null) return null;
             }
-            else if (typeof(T) == typeof(GameObject)) asset = new GameObject(Path.GetFileName(path), true) { isPlaceholder = true };
+            else if (typeof(T) == typeof(GameObject))
+            {
+                var prefab = new GameObject(Path.GetFileName(path), true) { isPlaceholder = true };
+                var script = typeof(Resources).Assembly.GetType(prefab.name);
+                if (script != null && typeof(MonoBehaviour).IsAssignableFrom(script)) prefab.AddComponent(script);
+                asset = prefab;
+            }
             else asset = (Object)Activator.CreateInstance(typeof(T), true);
             asset.name = Path.GetFileName(path);
             loaded[key] = asset;
