@@ -95,6 +95,18 @@ public class MainScene : MonoBehaviour
         BoxCollider2D mapCollider = receiver.gameObject.AddComponent<BoxCollider2D>();
         mapCollider.offset = new Vector2(14, 10);
         mapCollider.size = new Vector2(30, 22);
+        // The windmill stands on the island in front of the map, as does the ice mountain.
+        windmill mill = Add<windmill>("Windmill", root);
+        mill.transform.position = new Vector3(20.5f, 16, -1);
+        mill.gameObject.AddComponent<Animator>();
+        mill.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(1.5f, 3);
+        WindmillView millView = mill.gameObject.AddComponent<WindmillView>();
+        Sprites(millView.WindmillSprite, 4, "Windmill");
+        Sprites(millView.BladeSprite, 2, "Blade");
+        Sprites(millView.NormalBlade, 2, "NormalBlade");
+        Sprites(millView.XmasBlade, 2, "XmasBlade");
+        Add<IceMountainView>("IceMountain", root).transform.position = new Vector3(5, 18, 0);
+
         // The hotel's diamonds and the hunters' sign stand on the island.
         HotelView hotel = Add<HotelView>("Hotel", root);
         hotel.transform.position = new Vector3(9, 15, -1);
