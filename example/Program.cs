@@ -3,8 +3,8 @@
 //   frames N            run N frames of 1/30 s
 //   wait S              run frames for S seconds of game time
 //   tap X Y             a touch at screen point X,Y: down in one frame, up in the next
-//   click Type.Method [args]   a button press: that public handler of the scene's active object of
-//                       that type (ints, floats, bools, strings; null for an object)
+//   click Type.Method [args]   a button press: that public handler of the scene's object of that
+//                       type, an active one first (ints, floats, bools, strings; null for an object)
 //   show                the game and UI state, the camera and each active Text with its object's name
 //   quit                OnApplicationQuit, then exit
 using System;
@@ -53,10 +53,12 @@ static class Program
     {
         string[] name = words[1].Split('.');
         Type type = typeof(MainScene).Assembly.GetType(name[0]);
-        UnityEngine.Object target = type == null ? null : UnityEngine.Object.FindObjectsOfType(type).FirstOrDefault();
+        // An active object first; a hidden one (a debug panel) when there is no active one.
+        UnityEngine.Object target = type == null ? null
+            : UnityEngine.Object.FindObjectsOfType(type).FirstOrDefault() ?? UnityEngine.Object.FindObjectsOfType(type, true).FirstOrDefault();
         if (target == null)
         {
-            Console.WriteLine("no active " + name[0] + " to click");
+            Console.WriteLine("no " + name[0] + " in the scene to click");
             return;
         }
         MethodInfo method = type.GetMethods().FirstOrDefault(m => m.Name == name[1] && m.GetParameters().Length == words.Length - 2);

@@ -185,6 +185,22 @@ public class MainScene : MonoBehaviour
         Sprites(ship.TourGroupSprite, 10, "TourGroup");
         Sprites(ship.GardenerSprite, 6, "Gardener");
 
+        // The debug panels: their controls start hidden; the simulation's recipes come from its file.
+        Add<DemoControl>("DemoControl", ui.transform);
+        Fill(Add<SimulationUIEvents>("SimulationUIEvents", ui.transform).musics, 2);
+        Add<ParameterFacade>("ParameterFacade", root);
+        SimulationManager simulation = Add<SimulationManager>("SimulationManager", root);
+        simulation.recipefile = Table("SimulationRecipe");
+        string[,] recipes = CSVReader<RecycleData>.SplitCsvGrid(simulation.recipefile.text);
+        for (int row = 1; row < recipes.GetLength(1); row++)
+        {
+            RecipeItem recipe = new RecipeItem();
+            System.Reflection.FieldInfo[] fields = typeof(RecipeItem).GetFields();
+            for (int column = 0; column < fields.Length; column++)
+                fields[column].SetValue(recipe, Convert.ChangeType(recipes[column, row], fields[column].FieldType, System.Globalization.CultureInfo.InvariantCulture));
+            simulation.simprop.recipe.Add(recipe);
+        }
+
         controller.OpeningObject = new GameObject("Opening");
         controller.OpeningObject.transform.SetParent(root, false);
         controller.OpeningObject.AddComponent<OpeningManager>();
@@ -223,6 +239,12 @@ public class MainScene : MonoBehaviour
             go.transform.SetParent(parent, false);
             list.Add(go);
         }
+    }
+
+    static void Fill(List<AudioClip> list, int count)
+    {
+        for (int i = 0; i < count; i++)
+            list.Add(new AudioClip() { name = "Music" + i });
     }
 
     static void Sprites(List<Sprite> list, int count, string name)

@@ -16,12 +16,12 @@ public class ParameterFacade : Singleton<ParameterFacade> {
 
     public int GetEnergy() { return 0; }
     public void SetEnergy(int Energy){}
-    public bool IsTileValid(int x, int y) { return false; }
+    public bool IsTileValid(int x, int y) { return Singleton<Player>.Instance.GetTileByCoordinate(x, y) != null; }
     /// <summary>
     /// This returns null, so callers must check before iterating.
     /// </summary>
     public Dictionary<int, List<int> > GetAllValidCoordinates() { return null; }
-    public bool IsTileReachTopState(int x, int y) { return false; }
+    public bool IsTileReachTopState(int x, int y) { return IsTileValid(x, y) && Singleton<Player>.Instance.GetTileByCoordinate(x, y).IsTopWaterRank(); }
     public int GetTileWater(int x, int y) { return 0; }
     public void SetTileWater(int x, int y, int water) { }
     public int GetTileHeight(int x, int y) { return 0; }
@@ -29,13 +29,11 @@ public class ParameterFacade : Singleton<ParameterFacade> {
     public int GetTileFood(int x, int y) { return 0; }
     public void SetTileFood(int x, int y, int Food) { }
     public GroundType GetTileGroundType(int x, int y) { return GroundType.EGT_None; }
-    /// <summary>
-    /// Every coordinate reports ERROR_CODE.UNKNOW from this method.
-    /// </summary>
-    public ERROR_CODE RainByCoordinate(int x, int y) { return ERROR_CODE.UNKNOW; }
+    public ERROR_CODE RainByCoordinate(int x, int y) { return Singleton<Player>.Instance.RainByCoordinate(x, y); }
 
     public void SetGameUpdatePause(bool pause) { }
-    public void GameUpdate(int Ticks) { }
+    // The player's time loop runs the ticks as one game update at its next frame.
+    public void GameUpdate(int Ticks) { Singleton<Player>.Instance._playerData.GameUpdateTimer += Ticks * Singleton<GlobalDefine>.Instance.SecondPerTick; }
 
     public void SetMonsterTable(int ID, MonsterTableData data) { 
     }

@@ -66,11 +66,13 @@ namespace UnityEngine
         /// <summary>The components of that type on active objects of the scene.</summary>
         public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 
-        public static Object[] FindObjectsOfType(Type type)
+        public static Object[] FindObjectsOfType(Type type) => FindObjectsOfType(type, false);
+
+        public static Object[] FindObjectsOfType(Type type, bool includeInactive)
         {
             var result = new List<Object>();
             foreach (var go in PlayerLoop.SceneObjects())
-                if (go.activeInHierarchy)
+                if (includeInactive || go.activeInHierarchy)
                     foreach (var c in go.components)
                         if (type.IsInstanceOfType(c) && c) result.Add(c);
             return result.ToArray();

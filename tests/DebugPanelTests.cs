@@ -1,0 +1,61 @@
+using UnityEngine;
+using Xunit;
+
+public class DebugPanelTests : GameTest
+{
+    static T Hidden<T>() where T : Object => (T)Object.FindObjectsOfType(typeof(T), true)[0];
+
+    [Fact]
+    public void TheDemoPanelSetsTheEnergyAndBringsCreatures()
+    {
+        NewGame();
+        Find<UIDailyRewards>().OnClickConfirm();
+        DemoControl demo = Hidden<DemoControl>();
+        Assert.False(demo.gameObject.activeSelf);
+        foreach (TileGround tile in Player.GetAllTileGround())
+            if (tile._TileGroundData._CurrentGroundType != GroundType.EGT_River) tile._TileGroundData._Water = 300;
+        Wait(2);
+
+        demo.onClickEnergy();
+        Assert.Equal(800000, Data.Energy);
+        Assert.Equal(1000, Data.GameCoin);
+        demo.onClickBornMonster();
+        int born = Player.GetAllMonsterData().Count;
+        Assert.True(born > 20);
+        Assert.True(Player.GetAllTileGround().TrueForAll(tile => tile.GetMonsterData().Count <= 1));
+
+        demo.onClickZero();
+        Assert.Empty(Player.GetAllMonsterData());
+        Assert.Equal(0, Data.Energy);
+    }
+
+    [Fact]
+    public void TheSimulationPanelAdvancesEightHours()
+    {
+        NewGame();
+        Find<UIDailyRewards>().OnClickConfirm();
+        SimulationUIEvents panel = Find<SimulationUIEvents>();
+        Assert.False(panel.btn8hrs.activeSelf);
+        TileGround desert = Player.GetTileByCoordinate(10, 7);
+        desert._TileGroundData._Water = 500;
+        int energy = Data.Energy;
+
+        panel.on8HrsButtonClicked();
+        Frames(1);
+
+        Assert.InRange(Data.Energy - energy, 19200, 19201);
+        Assert.InRange(desert._TileGroundData._Water, 500 - 3 * 75, 500 - 2 * 75);
+        ParameterFacade facade = Singleton<ParameterFacade>.Instance;
+        Assert.Equal(ERROR_CODE.SUCCESS, facade.RainByCoordinate(10, 7));
+        Assert.False(facade.IsTileReachTopState(10, 7));
+        Data.Energy = 1000000;
+        while (facade.RainByCoordinate(10, 7) == ERROR_CODE.SUCCESS) { }
+        Assert.True(facade.IsTileReachTopState(10, 7));
+        Assert.False(facade.IsTileValid(0, 0));
+
+        panel.resetStrategyOption();
+        panel.dropDown.value = 1;
+        panel.onSelectSimulateStrategy(1);
+        Assert.Equal(5, Singleton<GlobalDefine>.Instance.WaterConsumeSubtractionRiverEffect);
+    }
+}
