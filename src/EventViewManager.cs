@@ -61,6 +61,17 @@ public class EventViewManager : Singleton<EventViewManager>
         return data == null ? null : Singleton<Player>.Instance.GetTileByCoordinate(data.Coordinate_x, data.Coordinate_y);
     }
 
+    /// <summary>
+    /// The ship's offer becomes a running event for that many ticks (0: no end).
+    /// </summary>
+    EventData Accept(int ticks)
+    {
+        EventData data = Events._EventDataCache;
+        data._Ticks = ticks;
+        Events._EventDataList.Add(data);
+        return data;
+    }
+
     void Answered(AnalyticsEventCategory category, string answer)
     {
         Singleton<AnalyticsManager>.Instance.LogEvent(category, "Ship" + _CurrentEventShip, answer, 0);
@@ -82,9 +93,7 @@ public class EventViewManager : Singleton<EventViewManager>
             tile.AddEffect(TileGroundEffectType.Ape);
             foreach (TileGround near in tile.GetNearGrounds())
                 near.AddEffect(TileGroundEffectType.Ape);
-            EventData data = Events._EventDataCache;
-            data._Type = IslandEventType.Ape;
-            Events._EventDataList.Add(data);
+            Accept(0);
             Singleton<Player>.Instance._playerData.missionData.ApeCondition = true;
             Singleton<TimeLineManager>.Instance.add(DateTime.Now, TimeLineEvent.ApeEvent, tile._AreaTag.ToString());
             Singleton<MonsterViewManager>.Instance.SetMonsterViewDirty();
@@ -101,10 +110,7 @@ public class EventViewManager : Singleton<EventViewManager>
         if (tile != null)
         {
             tile.AddEffect(TileGroundEffectType.Hotel);
-            EventData data = Events._EventDataCache;
-            data._Type = IslandEventType.Hotel;
-            data._Ticks = EventManager.HotelStayTicks;
-            Events._EventDataList.Add(data);
+            Accept(EventManager.HotelStayTicks);
             Singleton<Player>.Instance._playerData.missionData.HotelCondition = true;
             Singleton<TimeLineManager>.Instance.add(DateTime.Now, TimeLineEvent.HotelEvent, tile._AreaTag.ToString());
         }
@@ -116,10 +122,7 @@ public class EventViewManager : Singleton<EventViewManager>
     /// </summary>
     public void OnConfirmMonsterHunter()
     {
-        EventData data = Events._EventDataCache;
-        data._Type = IslandEventType.MonsterHunter;
-        data._Ticks = EventManager.VisitTicks;
-        Events._EventDataList.Add(data);
+        EventData data = Accept(EventManager.VisitTicks);
         foreach (MonsterData monster in Singleton<Player>.Instance.GetMonsterDataByID(data.Parameter))
             monster.Die();
         Singleton<Player>.Instance.gainGameCoin(Singleton<GlobalDefine>.Instance.DiamondPerHunter);
@@ -131,14 +134,11 @@ public class EventViewManager : Singleton<EventViewManager>
     /// </summary>
     public void OnConfirmTourGroup()
     {
-        EventData data = Events._EventDataCache;
-        data._Type = IslandEventType.TourGroup;
-        data._Ticks = EventManager.VisitTicks;
-        Events._EventDataList.Add(data);
+        TileGround tile = CacheTile();
+        Accept(EventManager.VisitTicks);
         Singleton<Player>.Instance.gainGameCoin(Singleton<GlobalDefine>.Instance.DiamondPerTourGroupShip);
         Singleton<Player>.Instance._playerData.AchievementCounter[(int)AchievementCounter.TourGuide]++;
         Singleton<Player>.Instance.achievementChecker(AchievementCounter.TourGuide);
-        TileGround tile = CacheTile();
         Singleton<TimeLineManager>.Instance.add(DateTime.Now, TimeLineEvent.TourGroupEvent, tile == null ? string.Empty : tile._AreaTag.ToString());
         Answered(AnalyticsEventCategory.Event, "Confirm");
     }

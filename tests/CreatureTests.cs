@@ -3,13 +3,17 @@ using Xunit;
 
 public class CreatureTests : GameTest
 {
+    static void Searching()
+    {
+        Playing();
+        Find<UILeftFunctionButton>().OnClickClock();
+        Find<UIMonsterClock>().OnClickSearch();
+    }
+
     [Fact]
     public void ASearchFindsACreatureThatIsBornAfterTheWaitAndAppearsInTheFieldGuide()
     {
-        NewGame();
-        Find<UIDailyRewards>().OnClickConfirm();
-        Find<UILeftFunctionButton>().OnClickClock();
-        Find<UIMonsterClock>().OnClickSearch();
+        Searching();
         Assert.Equal(ControlState.ECS_SearchMonster, Find<GameController>().CurrentControlState);
 
         TapTile(12, 7);
@@ -47,10 +51,7 @@ public class CreatureTests : GameTest
     public void OnlyCreaturesWhoseFoodHeightAndGroundFitCanBeBornAndNotTwice()
     {
         NewGame();
-        TileGround tile = Player.GetTileByCoordinate(10, 2);
-        tile._TileGroundData._Water = 100;
-        tile.changeGround();
-        tile.FoodUpdate();
+        TileGround tile = Grassland(10, 2);
         Assert.Equal(GroundType.EGT_Grassland_3, tile._TileGroundData._CurrentGroundType);
         Assert.Equal(7, tile.GetRestFoodOnGround());
 
@@ -71,10 +72,7 @@ public class CreatureTests : GameTest
     [Fact]
     public void BoostsAndSearchesRefuseWhatThePlayerCannotHave()
     {
-        NewGame();
-        Find<UIDailyRewards>().OnClickConfirm();
-        Find<UILeftFunctionButton>().OnClickClock();
-        Find<UIMonsterClock>().OnClickSearch();
+        Searching();
         TapTile(5, 5);
         Assert.Null(Data.NextMonsterData);
         Assert.Equal("Nothing lives here yet.", Find<CloudManager>().TalkText.text);
@@ -94,10 +92,7 @@ public class CreatureTests : GameTest
     [Fact]
     public void AWatchedVideoShortensTheWaitAfterThePermissionsAreGranted()
     {
-        NewGame();
-        Find<UIDailyRewards>().OnClickConfirm();
-        Find<UILeftFunctionButton>().OnClickClock();
-        Find<UIMonsterClock>().OnClickSearch();
+        Searching();
         TapTile(12, 7);
         Find<UIMonsterClock>().OnClickConfirmNextMonster();
         Data.NextMonsterTick = 3000;

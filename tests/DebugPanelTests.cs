@@ -8,8 +8,7 @@ public class DebugPanelTests : GameTest
     [Fact]
     public void TheDemoPanelSetsTheEnergyAndBringsCreatures()
     {
-        NewGame();
-        Find<UIDailyRewards>().OnClickConfirm();
+        Playing();
         DemoControl demo = Hidden<DemoControl>();
         Assert.False(demo.gameObject.activeSelf);
         foreach (TileGround tile in Player.GetAllTileGround())
@@ -32,8 +31,7 @@ public class DebugPanelTests : GameTest
     [Fact]
     public void TheSimulationPanelAdvancesEightHours()
     {
-        NewGame();
-        Find<UIDailyRewards>().OnClickConfirm();
+        Playing();
         SimulationUIEvents panel = Find<SimulationUIEvents>();
         Assert.False(panel.btn8hrs.activeSelf);
         TileGround desert = Player.GetTileByCoordinate(10, 7);

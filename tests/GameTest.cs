@@ -61,6 +61,31 @@ public abstract class GameTest : IDisposable
         Frames(2);
     }
 
+    /// <summary>A new game with the day's reward taken.</summary>
+    protected static void Playing()
+    {
+        NewGame();
+        Find<UIDailyRewards>().OnClickConfirm();
+    }
+
+    /// <summary>A ground raised to water rank 2, a grassland at the heights of the map's middle, its food up to date.</summary>
+    protected static TileGround Grassland(int x, int y)
+    {
+        TileGround tile = Player.GetTileByCoordinate(x, y);
+        tile._TileGroundData._Water = 100;
+        tile.changeGround();
+        tile.FoodUpdate();
+        return tile;
+    }
+
+    /// <summary>A grassland with a creature of that kind on it.</summary>
+    protected static TileGround CreatureOn(int x, int y, int id)
+    {
+        TileGround tile = Grassland(x, y);
+        tile._TileGroundData._monsters.Add(MonsterData.CreateWithID(id, tile));
+        return tile;
+    }
+
     /// <summary>The app quits and starts again on the same data folder, up to Gameplay.</summary>
     protected static void Restart()
     {

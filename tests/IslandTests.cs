@@ -7,8 +7,7 @@ public class IslandTests : GameTest
     [Fact]
     public void TicksAddEnergyAndTheTimeAwayDriesTheGrounds()
     {
-        NewGame();
-        Find<UIDailyRewards>().OnClickConfirm();
+        Playing();
         int energy = Data.Energy;
         Wait(30);
         Assert.Equal(energy + 20, Data.Energy);
@@ -67,11 +66,7 @@ public class IslandTests : GameTest
     public void ACreatureDiesWhenItsGroundFailsAndItsBodyGoesLater()
     {
         NewGame();
-        TileGround tile = Player.GetTileByCoordinate(5, 5);
-        tile._TileGroundData._Water = 100;
-        tile.changeGround();
-        tile.FoodUpdate();
-        tile._TileGroundData._monsters.Add(MonsterData.CreateWithID(3, tile));
+        TileGround tile = CreatureOn(5, 5, 3);
         tile.MonsterUpdate(1);
         Assert.True(tile.HasMonster(3));
 
@@ -89,11 +84,7 @@ public class IslandTests : GameTest
     public void ACreatureDiesWhenItsGroundGivesTooLittleFood()
     {
         NewGame();
-        TileGround tile = Player.GetTileByCoordinate(5, 5);
-        tile._TileGroundData._Water = 100;
-        tile.changeGround();
-        tile.FoodUpdate();
-        tile._TileGroundData._monsters.Add(MonsterData.CreateWithID(3, tile));
+        TileGround tile = CreatureOn(5, 5, 3);
         tile._TileGroundData._monsters.Add(MonsterData.CreateWithID(39, tile));
 
         tile.MonsterUpdate(1);

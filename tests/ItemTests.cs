@@ -6,19 +6,11 @@ public class ItemTests : GameTest
 {
     static ItemBagManager Bag => Singleton<ItemBagManager>.Instance;
 
-    void Playing()
-    {
-        NewGame();
-        Find<UIDailyRewards>().OnClickConfirm();
-    }
-
     [Fact]
     public void AMeteorFromTheBagStrikesTheTappedGround()
     {
         Playing();
-        TileGround tile = Player.GetTileByCoordinate(10, 2);
-        tile._TileGroundData._Water = 100;
-        tile._TileGroundData._monsters.Add(MonsterData.CreateWithID(3, tile));
+        TileGround tile = CreatureOn(10, 2, 3);
         Bag.UpdateBag(1, 2);
         Bag.UpdateBag(13, 1);
 
@@ -46,9 +38,7 @@ public class ItemTests : GameTest
     public void PoisonKillsTheTappedCreatureAndTheCleanerClearsTheToxic()
     {
         Playing();
-        TileGround tile = Player.GetTileByCoordinate(10, 2);
-        tile._TileGroundData._Water = 100;
-        tile._TileGroundData._monsters.Add(MonsterData.CreateWithID(3, tile));
+        TileGround tile = CreatureOn(10, 2, 3);
         Singleton<MonsterViewManager>.Instance.SetMonsterViewDirty();
         Frames(1);
         Bag.UpdateBag(0, 1);

@@ -4,12 +4,6 @@ using Xunit;
 
 public class MissionTests : GameTest
 {
-    void Playing()
-    {
-        NewGame();
-        Find<UIDailyRewards>().OnClickConfirm();
-    }
-
     [Fact]
     public void AMissionComesIsCompletedForItsRewardOrGivenUp()
     {
@@ -52,9 +46,7 @@ public class MissionTests : GameTest
         mission.GetReward();
         Assert.Equal(energy, Data.Energy);
 
-        TileGround tile = Player.GetTileByCoordinate(10, 2);
-        tile._TileGroundData._Water = 100;
-        tile._TileGroundData._monsters.Add(MonsterData.CreateWithID(3, tile));
+        TileGround tile = CreatureOn(10, 2, 3);
         Assert.True(mission.IsMissionComplete);
         mission.GetReward();
         Assert.Equal(energy + 1000, Data.Energy);

@@ -7,11 +7,8 @@ public class PhotoTests : GameTest
 {
     void CreatureOnTheIsland()
     {
-        NewGame();
-        Find<UIDailyRewards>().OnClickConfirm();
-        TileGround tile = Player.GetTileByCoordinate(10, 2);
-        tile._TileGroundData._Water = 100;
-        tile._TileGroundData._monsters.Add(MonsterData.CreateWithID(3, tile));
+        Playing();
+        TileGround tile = CreatureOn(10, 2, 3);
         Singleton<MonsterViewManager>.Instance.SetMonsterViewDirty();
         Wait(2);
     }

@@ -10,8 +10,7 @@ public class RainTests : GameTest
     [Fact]
     public void RainOnATappedGroundRaisesItsWaterForItsEnergyAndTheSunDriesIt()
     {
-        NewGame();
-        Find<UIDailyRewards>().OnClickConfirm();
+        Playing();
         Find<UIFunctionButton>().onClickWatering();
         Assert.Equal(ControlState.ECS_ControlRain, Find<GameController>().CurrentControlState);
 

@@ -6,12 +6,6 @@ public class ReviveTests : GameTest
 {
     static ItemBagManager Bag => Singleton<ItemBagManager>.Instance;
 
-    void Playing()
-    {
-        NewGame();
-        Find<UIDailyRewards>().OnClickConfirm();
-    }
-
     [Fact]
     public void ADnaCardRevivesItsCreatureOnAFittingGround()
     {

@@ -47,8 +47,7 @@ public class SeasonTests : GameTest
     [Fact]
     public void OutsideItsDatesChristmasDoesNotCome()
     {
-        NewGame();
-        Find<UIDailyRewards>().OnClickConfirm();
+        Playing();
         Frames(1);
         Assert.Null(Find<XmasEventManager>());
         Assert.False(Find<UILeftFunctionButton>().XmasLayoutButton.activeSelf);
@@ -60,8 +59,7 @@ public class SeasonTests : GameTest
     [Fact]
     public void TheNewYearOpensARedEnvelopeOrSellsOne()
     {
-        NewGame();
-        Find<UIDailyRewards>().OnClickConfirm();
+        Playing();
         Find<UILeftFunctionButton>().OnClickUINewYear();
         UINewYear newYear = Find<UINewYear>();
 

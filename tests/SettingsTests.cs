@@ -5,12 +5,6 @@ using Xunit;
 
 public class SettingsTests : GameTest
 {
-    void Playing()
-    {
-        NewGame();
-        Find<UIDailyRewards>().OnClickConfirm();
-    }
-
     [Fact]
     public void ASwitchIsSavedAndStaysAfterARestart()
     {

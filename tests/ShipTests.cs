@@ -5,12 +5,6 @@ public class ShipTests : GameTest
 {
     static EventManager Events => Find<Player>()._EventManager;
 
-    void Playing()
-    {
-        NewGame();
-        Find<UIDailyRewards>().OnClickConfirm();
-    }
-
     [Fact]
     public void AShipArrivesItsPageOpensAndTheConfirmedOfferPays()
     {
@@ -91,9 +85,7 @@ public class ShipTests : GameTest
     public void TheConchCallsTheChosenShipAndTheHuntersTakeTheirKind()
     {
         Playing();
-        TileGround tile = Player.GetTileByCoordinate(10, 2);
-        tile._TileGroundData._Water = 100;
-        tile._TileGroundData._monsters.Add(MonsterData.CreateWithID(3, tile));
+        TileGround tile = CreatureOn(10, 2, 3);
         Singleton<ItemBagManager>.Instance.UpdateBag(8, 1);
 
         Singleton<ItemBagManager>.Instance.ExecuteItemFunction(8);

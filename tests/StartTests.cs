@@ -18,8 +18,7 @@ public class StartTests : GameTest
     [Fact]
     public void AStartWithASaveLoadsTheSameIsland()
     {
-        NewGame();
-        Find<UIDailyRewards>().OnClickConfirm();
+        Playing();
         TileGround tile = Player.GetTileByCoordinate(12, 7);
         tile._TileGroundData._Water = 640;
         tile._TileGroundData._monsters.Add(MonsterData.CreateWithID(3, tile));

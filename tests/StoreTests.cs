@@ -6,12 +6,6 @@ using Xunit;
 
 public class StoreTests : GameTest
 {
-    void Playing()
-    {
-        NewGame();
-        Find<UIDailyRewards>().OnClickConfirm();
-    }
-
     [Fact]
     public void TheDiamondShopSpendsDiamondsOnWhatItSells()
     {

@@ -6,8 +6,7 @@ public class ViewTests : GameTest
     [Fact]
     public void ATapOnTheWindmillGivesItsLevelsEnergy()
     {
-        NewGame();
-        Find<UIDailyRewards>().OnClickConfirm();
+        Playing();
         Wait(1);
         int energy = Data.Energy;
         Vector3 point = Camera.main.WorldToScreenPoint(Find<windmill>().transform.position);
@@ -30,8 +29,7 @@ public class ViewTests : GameTest
     [Fact]
     public void TheIceMountainGrowsWithTheWaterOfTheLowestGrounds()
     {
-        NewGame();
-        Find<UIDailyRewards>().OnClickConfirm();
+        Playing();
         IceMountainView ice = Find<IceMountainView>();
         Assert.Equal(1, ice.GetIceMountainLevel());
 
