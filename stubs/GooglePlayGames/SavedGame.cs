@@ -11,8 +11,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
 {
     public enum SavedGameRequestStatus { Success = 1, TimeoutError = -1, InternalError = -2, AuthenticationError = -3, BadInputError = -4 }
 
-    public enum ConflictResolutionStrategy { UseManual = 0 }
-
     public interface ISavedGameMetadata
     {
         bool IsOpen { get; }

@@ -30,7 +30,6 @@ namespace UnityEngine.Purchasing
     public class ProductMetadata
     {
         public string localizedPriceString { get; set; }
-        public string localizedTitle { get; set; }
     }
 
     public class Product
@@ -38,8 +37,6 @@ namespace UnityEngine.Purchasing
         public ProductDefinition definition { get; set; }
         public ProductMetadata metadata { get; set; }
         public bool availableToPurchase { get; set; }
-        public string receipt { get; set; }
-        public string transactionID { get; set; }
     }
 
     public class ProductCollection
@@ -92,7 +89,7 @@ namespace UnityEngine.Purchasing
         {
             var store = new Store(listener);
             foreach (var d in builder.products)
-                store.products.list.Add(new Product { definition = d, availableToPurchase = true, metadata = new ProductMetadata { localizedPriceString = "$0.01", localizedTitle = d.id } });
+                store.products.list.Add(new Product { definition = d, availableToPurchase = true, metadata = new ProductMetadata { localizedPriceString = "$0.01" } });
             PlayerLoop.Post(() => listener.OnInitialized(store, store));
         }
 
@@ -110,7 +107,6 @@ namespace UnityEngine.Purchasing
                 PlayerLoop.Post(() =>
                 {
                     if (!paid) { listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined); return; }
-                    product.transactionID = System.Guid.NewGuid().ToString();
                     listener.ProcessPurchase(new PurchaseEventArgs(product));
                 });
             }

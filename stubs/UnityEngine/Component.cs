@@ -16,7 +16,6 @@ namespace UnityEngine
         }
 
         public Transform transform => owner.transform;
-        public string tag { get => owner.tag; set => owner.tag = value; }
 
         public T GetComponent<T>() => owner.GetComponent<T>();
         public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
@@ -60,10 +59,6 @@ namespace UnityEngine
             return PlayerLoop.StartCoroutine(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine) => PlayerLoop.StopCoroutine(routine);
-        public void StopAllCoroutines() => PlayerLoop.StopCoroutines(this);
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     public sealed class Coroutine

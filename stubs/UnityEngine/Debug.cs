@@ -28,9 +28,8 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float time => (float)now;
         public static double timeAsDouble => now;
-        public static int frameCount { get; private set; }
 
-        internal static void Advance(float dt) { deltaTime = dt; now += dt; frameCount++; }
-        internal static void Reset() { now = 0; deltaTime = 0; frameCount = 0; }
+        internal static void Advance(float dt) { deltaTime = dt; now += dt; }
+        internal static void Reset() { now = 0; deltaTime = 0; }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Input, Screen, Camera and BoxCollider2D. There is no device: the host
-// sets the touch (which also moves the mouse, as Unity's touch-as-mouse does) and the keys. The
+// sets the touch (which also moves the mouse, as Unity's touch-as-mouse does); no key is pressed. The
 // screen is a fixed portrait size; the camera is orthographic, so screen, viewport and world
 // points convert by arithmetic.
 using System.Collections.Generic;
@@ -20,7 +20,6 @@ namespace UnityEngine
     public static class Input
     {
         static readonly List<Touch> current = new List<Touch>();
-        static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         static bool buttonHeld, buttonDown, buttonUp;
 
         public static Vector3 mousePosition { get; private set; }
@@ -30,7 +29,8 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => button == 0 && buttonHeld;
         public static bool GetMouseButtonDown(int button) => button == 0 && buttonDown;
         public static bool GetMouseButtonUp(int button) => button == 0 && buttonUp;
-        public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
+        /// <summary>The device has no keys.</summary>
+        public static bool GetKeyDown(KeyCode key) => false;
 
         /// <summary>Host: a finger goes down at a screen point in the next frame.</summary>
         public static void BeginTouch(Vector2 position)
@@ -39,14 +39,6 @@ namespace UnityEngine
             current.Add(new Touch { fingerId = 0, position = position, phase = TouchPhase.Began });
             mousePosition = position;
             buttonHeld = buttonDown = true;
-        }
-
-        /// <summary>Host: the finger moves to a screen point.</summary>
-        public static void MoveTouch(Vector2 position)
-        {
-            if (current.Count == 0) return;
-            current[0] = new Touch { fingerId = 0, position = position, phase = TouchPhase.Moved };
-            mousePosition = position;
         }
 
         /// <summary>Host: the finger lifts in the next frame.</summary>
@@ -60,13 +52,9 @@ namespace UnityEngine
             buttonUp = true;
         }
 
-        /// <summary>Host: a key is pressed in the next frame.</summary>
-        public static void PressKey(KeyCode key) => keysDown.Add(key);
-
         internal static void EndFrame()
         {
             buttonDown = buttonUp = false;
-            keysDown.Clear();
             current.RemoveAll(t => t.phase == TouchPhase.Ended);
             for (int i = 0; i < current.Count; i++)
             {
@@ -79,7 +67,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             current.Clear();
-            keysDown.Clear();
             buttonHeld = buttonDown = buttonUp = false;
             mousePosition = Vector3.zero;
         }
@@ -93,7 +80,6 @@ namespace UnityEngine
 
     public sealed class Camera : Behaviour
     {
-        public bool orthographic = true;
         /// <summary>Half the height of the view in world units.</summary>
         public float orthographicSize = 5f;
 

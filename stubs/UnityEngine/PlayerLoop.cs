@@ -236,8 +236,6 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutine(Coroutine co) { if (co != null) co.done = true; }
-
         internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (var co in coroutines) if (co.owner == (object)owner) co.done = true;

@@ -35,10 +35,7 @@ namespace UnityEngine
 
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) ? v : defaultValue;
         public static void SetInt(string key, int value) => Set(key, value.ToString());
-        public static void SetString(string key, string value) => Set(key, value);
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
 
         static void Set(string key, string value)
         {

@@ -121,10 +121,9 @@ namespace UnityEngine
         public void AddClipEvent(string trigger, float time, string functionName) => clipEvents.Add((trigger, time, functionName));
 
         public float speed = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController;
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-        public readonly List<string> triggers = new List<string>();
+        readonly List<string> triggers = new List<string>();
 
         public void SetTrigger(string name)
         {
@@ -133,11 +132,8 @@ namespace UnityEngine
                 if (e.trigger == name)
                     PlayerLoop.Post(() => { if (this) gameObject.SendMessage(e.function); }, e.time);
         }
-        public void ResetTrigger(string name) => triggers.Remove(name);
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
         public void SetInteger(string name, int value) => ints[name] = value;
-        public int GetInteger(string name) => ints.TryGetValue(name, out var v) ? v : 0;
         public void Play(string stateName) => triggers.Add(stateName);
     }
 
@@ -146,10 +142,8 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public bool mute;
-        public float volume = 1f;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = clip != null;
         public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip oneShot) { }
     }
 }

@@ -101,7 +101,7 @@ namespace UnityEngine
         {
             var go = new GameObject(src.name + (map.Count == 0 ? "(Clone)" : ""), true)
             {
-                isPlaceholder = src.isPlaceholder, activeFlag = src.activeFlag, tag = src.tag, layer = src.layer
+                isPlaceholder = src.isPlaceholder, activeFlag = src.activeFlag
             };
             map[src] = go;
             map[src.transform] = go.transform;

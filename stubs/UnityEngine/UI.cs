@@ -6,26 +6,15 @@ using UnityEngine.Events;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     public class UnityEvent
     {
         [System.NonSerialized] List<UnityAction> listeners;
         List<UnityAction> Listeners => listeners ?? (listeners = new List<UnityAction>());
         public void AddListener(UnityAction call) => Listeners.Add(call);
-        public void RemoveListener(UnityAction call) => Listeners.Remove(call);
-        public void RemoveAllListeners() => Listeners.Clear();
         public void Invoke() { foreach (var call in Listeners.ToArray()) call(); }
     }
 
-    public class UnityEvent<T0>
-    {
-        [System.NonSerialized] List<UnityAction<T0>> listeners;
-        List<UnityAction<T0>> Listeners => listeners ?? (listeners = new List<UnityAction<T0>>());
-        public void AddListener(UnityAction<T0> call) => Listeners.Add(call);
-        public void RemoveAllListeners() => Listeners.Clear();
-        public void Invoke(T0 arg) { foreach (var call in Listeners.ToArray()) call(arg); }
-    }
 }
 
 namespace UnityEngine.UI
@@ -39,7 +28,6 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
         public bool resizeTextForBestFit;
         public int resizeTextMinSize = 10;
         public int resizeTextMaxSize = 40;
@@ -52,7 +40,6 @@ namespace UnityEngine.UI
 
     public class Selectable : Behaviour
     {
-        public bool interactable = true;
         public Image image => GetComponent<Image>();
     }
 
@@ -64,14 +51,7 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable
     {
-        public class ToggleEvent : UnityEvent<bool> { }
-        bool on;
-        public ToggleEvent onValueChanged { get; } = new ToggleEvent();
-        public bool isOn
-        {
-            get => on;
-            set { if (on == value) return; on = value; onValueChanged.Invoke(value); }
-        }
+        public bool isOn;
     }
 
     public class Dropdown : Selectable
