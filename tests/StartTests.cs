@@ -24,6 +24,7 @@ public class StartTests : GameTest
         tile._TileGroundData._monsters.Add(MonsterData.CreateWithID(3, tile));
         Data.GameCoin = 7;
         Singleton<ItemBagManager>.Instance.UpdateBag(1, 2);
+        Singleton<TimeLineManager>.Instance.add(System.DateTime.Now, TimeLineEvent.LakeAppear, "12007");
 
         Restart();
 
@@ -35,5 +36,6 @@ public class StartTests : GameTest
         Assert.Equal(640, loaded._TileGroundData._Water);
         Assert.Equal(3, loaded._TileGroundData._monsters[0]._MonsterID);
         Assert.Same(loaded, loaded._TileGroundData._monsters[0]._Parent);
+        Assert.Contains(Singleton<TimeLineManager>.Instance.timeLineDic.Values, entry => entry.parameter == "12007");
     }
 }
