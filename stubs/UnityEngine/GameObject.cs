@@ -72,49 +72,32 @@ namespace UnityEngine
             return Answer<T>();
         }
 
-        public Component GetComponent(Type type)
+        /// <summary>On this object and its active children, depth first.</summary>
+        public T GetComponentInChildren<T>()
         {
-            foreach (var c in components)
-                if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-            return null;
-        }
-
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            foreach (var c in Collect<T>(includeInactive)) return c;
+            foreach (var c in Collect<T>()) return c;
             return Answer<T>();
         }
 
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        public T[] GetComponentsInChildren<T>()
         {
-            var found = Collect<T>(includeInactive);
+            var found = Collect<T>();
             if (found.Count == 0 && isPlaceholder) found.Add(Answer<T>());
             return found.ToArray();
         }
 
-        public T[] GetComponents<T>()
+        List<T> Collect<T>()
         {
             var found = new List<T>();
-            foreach (var c in components) if (c is T t && !c.destroyed) found.Add(t);
-            return found.ToArray();
-        }
-
-        List<T> Collect<T>(bool includeInactive)
-        {
-            var found = new List<T>();
-            Walk(this, includeInactive, found);
+            Walk(this, found);
             return found;
         }
 
-        static void Walk<T>(GameObject go, bool includeInactive, List<T> found)
+        static void Walk<T>(GameObject go, List<T> found)
         {
-            if (!includeInactive && !go.activeFlag) return;
+            if (!go.activeFlag) return;
             foreach (var c in go.components) if (c is T t && !c.destroyed) found.Add(t);
-            foreach (var child in go.transform.children) Walk(child.gameObject, includeInactive, found);
+            foreach (var child in go.transform.children) Walk(child.gameObject, found);
         }
 
         T Answer<T>()
