@@ -106,8 +106,10 @@ public class EventManager
         Dictionary<ShipEventType, EventData> offers = new Dictionary<ShipEventType, EventData>();
         foreach (ShipEventType type in new[] { ShipEventType.Ape, ShipEventType.Hotel, ShipEventType.MonsterHunter, ShipEventType.TourGroup, ShipEventType.GoodShip, ShipEventType.Gardener })
         {
+            if (wanted != ShipEventType.None && wanted != type)
+                continue;
             EventData offer = Offer(type);
-            if (offer != null && (wanted == ShipEventType.None || wanted == type))
+            if (offer != null)
             {
                 ships.Add(type);
                 offers[type] = offer;
