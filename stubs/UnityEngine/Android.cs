@@ -20,8 +20,6 @@ namespace UnityEngine
 
         public void Call(string method, params object[] args) => CallStatic(method, args);
 
-        public T Call<T>(string method, params object[] args) => CallStatic<T>(method, args);
-
         public void CallStatic(string method, params object[] args)
         {
             switch (method)
@@ -39,7 +37,6 @@ namespace UnityEngine
         public T CallStatic<T>(string method, params object[] args)
         {
             if (method == "GetBundleVersionCode") return (T)(object)VersionCode;
-            if (method == "GetNetworkState") return (T)(object)true;
             return default;
         }
 
