@@ -3,6 +3,8 @@
 //   frames N            run N frames of 1/30 s
 //   wait S              run frames for S seconds of game time
 //   tap X Y             a touch at screen point X,Y: down in one frame, up in the next
+//   drag X1 Y1 X2 Y2    one finger down at X1,Y1, moved over a few frames to X2,Y2, lifted (pans the map)
+//   pinch X Y D1 D2     two fingers about X,Y whose distance goes from D1 to D2 pixels (zooms the map)
 //   click Type.Method [args]   a button press: that public handler of the scene's object of that
 //                       type, an active one first (ints, floats, bools, strings; null for an object)
 //   show                the game and UI state, the camera and each active Text with its object's name
@@ -34,7 +36,9 @@ static class Program
                 {
                     case "frames": for (int i = int.Parse(words[1]); i > 0; i--) PlayerLoop.Frame(FrameTime); break;
                     case "wait": PlayerLoop.Run(float.Parse(words[1], CultureInfo.InvariantCulture), FrameTime); break;
-                    case "tap": PlayerLoop.Tap(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), FrameTime); break;
+                    case "tap": PlayerLoop.Tap(Number(words, 1), Number(words, 2), FrameTime); break;
+                    case "drag": PlayerLoop.Drag(Number(words, 1), Number(words, 2), Number(words, 3), Number(words, 4), FrameTime); break;
+                    case "pinch": PlayerLoop.Pinch(Number(words, 1), Number(words, 2), Number(words, 3), Number(words, 4), FrameTime); break;
                     case "click": Click(words); break;
                     case "show": Show(); break;
                     case "quit": PlayerLoop.Quit(); return;
@@ -48,6 +52,8 @@ static class Program
         }
         PlayerLoop.Quit();
     }
+
+    static float Number(string[] words, int index) => float.Parse(words[index], CultureInfo.InvariantCulture);
 
     static void Click(string[] words)
     {

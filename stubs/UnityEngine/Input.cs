@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Input, Screen, Camera and BoxCollider2D. There is no device: the host
-// sets the touch (which also moves the mouse, as Unity's touch-as-mouse does); no key is pressed. The
+// sets the touches (the first also moves the mouse, as Unity's touch-as-mouse does); no key is pressed. The
 // screen is a fixed portrait size; the camera is orthographic, so screen, viewport and world
 // points convert by arithmetic.
 using System.Collections.Generic;
@@ -12,6 +12,7 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -32,24 +33,33 @@ namespace UnityEngine
         /// <summary>The device has no keys.</summary>
         public static bool GetKeyDown(KeyCode key) => false;
 
-        /// <summary>Host: a finger goes down at a screen point in the next frame.</summary>
-        public static void BeginTouch(Vector2 position)
+        /// <summary>Host: the fingers at these screen points in the next frame; a new one goes down, a known one moves.</summary>
+        public static void SetTouches(params Vector2[] positions)
         {
-            current.Clear();
-            current.Add(new Touch { fingerId = 0, position = position, phase = TouchPhase.Began });
-            mousePosition = position;
-            buttonHeld = buttonDown = true;
+            for (int i = 0; i < positions.Length; i++)
+            {
+                bool known = i < current.Count;
+                var t = new Touch { fingerId = i, position = positions[i], deltaPosition = known ? positions[i] - current[i].position : Vector2.zero };
+                t.phase = !known ? TouchPhase.Began : t.deltaPosition == Vector2.zero ? TouchPhase.Stationary : TouchPhase.Moved;
+                if (known) current[i] = t; else current.Add(t);
+            }
+            mousePosition = positions[0];
+            buttonDown = !buttonHeld;
+            buttonHeld = true;
         }
 
-        /// <summary>Host: the finger lifts in the next frame.</summary>
+        /// <summary>Host: every finger lifts in the next frame.</summary>
         public static void EndTouch()
         {
-            if (current.Count == 0) return;
-            var t = current[0];
-            t.phase = TouchPhase.Ended;
-            current[0] = t;
+            for (int i = 0; i < current.Count; i++)
+            {
+                var t = current[i];
+                t.phase = TouchPhase.Ended;
+                t.deltaPosition = Vector2.zero;
+                current[i] = t;
+            }
+            buttonUp = buttonHeld;
             buttonHeld = false;
-            buttonUp = true;
         }
 
         internal static void EndFrame()
@@ -60,6 +70,7 @@ namespace UnityEngine
             {
                 var t = current[i];
                 t.phase = TouchPhase.Stationary;
+                t.deltaPosition = Vector2.zero;
                 current[i] = t;
             }
         }

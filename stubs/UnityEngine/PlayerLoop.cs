@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -68,10 +69,23 @@ namespace UnityEngine
         }
 
         /// <summary>A touch at a screen point: down in one frame, up in the next.</summary>
-        public static void Tap(float x, float y, float deltaTime = 1f / 30f)
+        public static void Tap(float x, float y, float deltaTime = 1f / 30f) => Touches(new[] { new Vector2(x, y) }, new[] { new Vector2(x, y) }, 0, deltaTime);
+
+        /// <summary>One finger down at (x1, y1), moved over a few frames to (x2, y2), then lifted.</summary>
+        public static void Drag(float x1, float y1, float x2, float y2, float deltaTime = 1f / 30f)
+            => Touches(new[] { new Vector2(x1, y1) }, new[] { new Vector2(x2, y2) }, 5, deltaTime);
+
+        /// <summary>Two fingers about (x, y) whose distance goes from d1 to d2 pixels over a few frames, then lifted.</summary>
+        public static void Pinch(float x, float y, float d1, float d2, float deltaTime = 1f / 30f)
+            => Touches(new[] { new Vector2(x - d1 / 2, y), new Vector2(x + d1 / 2, y) }, new[] { new Vector2(x - d2 / 2, y), new Vector2(x + d2 / 2, y) }, 5, deltaTime);
+
+        static void Touches(Vector2[] from, Vector2[] to, int steps, float deltaTime)
         {
-            Input.BeginTouch(new Vector2(x, y));
-            Frame(deltaTime);
+            for (int step = 0; step <= steps; step++)
+            {
+                Input.SetTouches(from.Select((p, i) => p + (to[i] - p) * (steps == 0 ? 1 : (float)step / steps)).ToArray());
+                Frame(deltaTime);
+            }
             Input.EndTouch();
             Frame(deltaTime);
         }
