@@ -5,8 +5,11 @@
 //   tap X Y             a touch at screen point X,Y: down in one frame, up in the next
 //   drag X1 Y1 X2 Y2    one finger down at X1,Y1, moved over a few frames to X2,Y2, lifted (pans the map)
 //   pinch X Y D1 D2     two fingers about X,Y whose distance goes from D1 to D2 pixels (zooms the map)
-//   click Type.Method [args]   a button press: that public handler of the scene's object of that
-//                       type, an active one first (ints, floats, bools, strings; null for an object)
+//   click Type[#N].Method [args]   a button press: that public handler of the scene's object of that
+//                       type, the N-th (the first by default), active ones first; arguments are ints,
+//                       floats, bools, strings, or an object by its GameObject's name[#N] (null for none)
+//   key K               the key K (Escape, the phone's back key) goes down for one frame
+//   pause, resume       the app leaves the foreground, then comes back
 //   show                the game and UI state, the camera and each active Text with its object's name
 //   quit                OnApplicationQuit, then exit
 using System;
@@ -40,6 +43,9 @@ static class Program
                     case "drag": PlayerLoop.Drag(Number(words, 1), Number(words, 2), Number(words, 3), Number(words, 4), FrameTime); break;
                     case "pinch": PlayerLoop.Pinch(Number(words, 1), Number(words, 2), Number(words, 3), Number(words, 4), FrameTime); break;
                     case "click": Click(words); break;
+                    case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); PlayerLoop.Frame(FrameTime); break;
+                    case "pause": PlayerLoop.Pause(true); break;
+                    case "resume": PlayerLoop.Pause(false); break;
                     case "show": Show(); break;
                     case "quit": PlayerLoop.Quit(); return;
                     default: Console.WriteLine("unknown command: " + words[0]); break;
@@ -58,10 +64,8 @@ static class Program
     static void Click(string[] words)
     {
         string[] name = words[1].Split('.');
-        Type type = typeof(MainScene).Assembly.GetType(name[0]);
-        // An active object first; a hidden one (a debug panel) when there is no active one.
-        UnityEngine.Object target = type == null ? null
-            : UnityEngine.Object.FindObjectsOfType(type).FirstOrDefault() ?? UnityEngine.Object.FindObjectsOfType(type, true).FirstOrDefault();
+        Type type = typeof(MainScene).Assembly.GetType(name[0].Split('#')[0]);
+        UnityEngine.Object target = type == null ? null : Pick(type, name[0], false);
         if (target == null)
         {
             Console.WriteLine("no " + name[0] + " in the scene to click");
@@ -77,8 +81,21 @@ static class Program
         object[] args = new object[parameters.Length];
         for (int i = 0; i < args.Length; i++)
             args[i] = words[i + 2] == "null" && !parameters[i].ParameterType.IsValueType ? null
+                : typeof(UnityEngine.Object).IsAssignableFrom(parameters[i].ParameterType) ? Pick(parameters[i].ParameterType, words[i + 2], true)
                 : Convert.ChangeType(words[i + 2], parameters[i].ParameterType, CultureInfo.InvariantCulture);
         method.Invoke(target, args);
+    }
+
+    /// <summary>The N-th ("#N", the first by default) of the scene's objects of a type (a GameObject by its
+    /// Transform), active ones first, then the hidden ones (a debug panel); byName, only those of the word's name.</summary>
+    static UnityEngine.Object Pick(Type type, string word, bool byName)
+    {
+        string[] numbered = word.Split('#');
+        Type component = type == typeof(GameObject) ? typeof(Transform) : type;
+        Component found = UnityEngine.Object.FindObjectsOfType(component).Concat(UnityEngine.Object.FindObjectsOfType(component, true)).Distinct()
+            .Cast<Component>().Where(c => !byName || c.gameObject.name == numbered[0])
+            .ElementAtOrDefault(numbered.Length > 1 ? int.Parse(numbered[1]) - 1 : 0);
+        return type == typeof(GameObject) && found != null ? found.gameObject : found;
     }
 
     static void Show()

@@ -26,6 +26,18 @@ public class IslandTests : GameTest
     }
 
     [Fact]
+    public void AResumeAfterAnHourAwayPlaysThatHour()
+    {
+        Playing();
+        PlayerLoop.Pause(true);
+        Data.GameTime = DateTime.Now.AddHours(-1);
+        int energy = Data.Energy;
+        PlayerLoop.Pause(false);
+        Frames(1);
+        Assert.InRange(Data.Energy - energy, 2400, 2401);
+    }
+
+    [Fact]
     public void WaterIsConsumedLessBesideARiverAndMoreInADesert()
     {
         NewGame();

@@ -65,14 +65,24 @@ public class ReviveTests : GameTest
         Assert.Equal(ControlState.ECS_DecorationObject, Find<GameController>().CurrentControlState);
         TapTile(16, 4);
         Assert.Equal(0, Bag.CheckItemQuantity(2004));
-        DecorationItem placed = Data.Decorations.Values.Single();
-        Assert.True(placed.IsTimeLimit);
-        placed.CreateTime = System.DateTime.Now.AddDays(-4);
+        Bag.UpdateBag(2004, 1);
+        Bag.ExecuteItemFunction(2004);
+        Find<TextPopUp>().yesActionFunc();
+        TapTile(5, 5);
+        Assert.True(Data.Decorations.Values.All(placed => placed.IsTimeLimit));
+        foreach (DecorationItem placed in Data.Decorations.Values) placed.CreateTime = System.DateTime.Now.AddDays(-4);
 
         Restart();
         Frames(2);
-        Assert.Equal(2004, Data.Decorations.Values.Single().ItemID);
-        Assert.Equal("SnowmanG(Clone)", Find<DecorationViewManager>().transform.GetChild(0).gameObject.name);
+        Assert.Equal(2, Data.Decorations.Values.Count(placed => placed.ItemID == 2004));
+        Transform views = Find<DecorationViewManager>().transform;
+        Assert.Equal("SnowmanG(Clone)", views.GetChild(0).gameObject.name);
+        int energy = Data.Energy, coins = Data.GameCoin;
+        Find<DecorationViewManager>().OnRemoveRecycle(views.GetChild(1).gameObject);
+        Assert.True(Data.Energy == energy + 5000 ^ Data.GameCoin == coins + 1);
+        Assert.Single(Data.Decorations);
+        Frames(1);
+        Assert.Equal(1, views.childCount);
 
         Bag.UpdateBag(2006, 1);
         Bag.ExecuteItemFunction(2006);

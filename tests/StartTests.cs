@@ -38,4 +38,22 @@ public class StartTests : GameTest
         Assert.Same(loaded, loaded._TileGroundData._monsters[0]._Parent);
         Assert.Contains(Singleton<TimeLineManager>.Instance.timeLineDic.Values, entry => entry.parameter == "12007");
     }
+
+    [Fact]
+    public void TheBackKeyClosesTheOpenScreenOrSavesAndQuits()
+    {
+        Playing();
+        Find<UIHomeScreen>().onClickIllustration();
+        Assert.Equal(UITAG.Illustration, Find<UIManager>().CurrentOpenedNormalUI);
+        Input.PressKey(KeyCode.Escape);
+        Frames(1);
+        Assert.Equal(UITAG.None, Find<UIManager>().CurrentOpenedNormalUI);
+        Assert.False(Application.isQuitting);
+
+        Data.GameCoin = 7;
+        Input.PressKey(KeyCode.Escape);
+        Frames(1);
+        Assert.True(Application.isQuitting);
+        Assert.Equal(7, SaveSystem.load(false, null).playerData.GameCoin);
+    }
 }

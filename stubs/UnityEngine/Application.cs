@@ -20,7 +20,7 @@ namespace UnityEngine
 
         /// <summary>The addresses the game opened, in order.</summary>
         public static readonly List<string> OpenedURLs = new List<string>();
-        public static bool isQuitting { get; private set; }
+        public static bool isQuitting { get; internal set; }
 
         public static void OpenURL(string url)
         {

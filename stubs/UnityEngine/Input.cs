@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Input, Screen, Camera and BoxCollider2D. There is no device: the host
-// sets the touches (the first also moves the mouse, as Unity's touch-as-mouse does); no key is pressed. The
+// sets the touches (the first also moves the mouse, as Unity's touch-as-mouse does) and the key pressed. The
 // screen is a fixed portrait size; the camera is orthographic, so screen, viewport and world
 // points convert by arithmetic.
 using System.Collections.Generic;
@@ -22,6 +22,7 @@ namespace UnityEngine
     {
         static readonly List<Touch> current = new List<Touch>();
         static bool buttonHeld, buttonDown, buttonUp;
+        static KeyCode keyDown;
 
         public static Vector3 mousePosition { get; private set; }
         public static Touch[] touches => current.ToArray();
@@ -30,8 +31,10 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => button == 0 && buttonHeld;
         public static bool GetMouseButtonDown(int button) => button == 0 && buttonDown;
         public static bool GetMouseButtonUp(int button) => button == 0 && buttonUp;
-        /// <summary>The device has no keys.</summary>
-        public static bool GetKeyDown(KeyCode key) => false;
+        public static bool GetKeyDown(KeyCode key) => key != KeyCode.None && key == keyDown;
+
+        /// <summary>Host: the key goes down in the next frame.</summary>
+        public static void PressKey(KeyCode key) => keyDown = key;
 
         /// <summary>Host: the fingers at these screen points in the next frame; a new one goes down, a known one moves.</summary>
         public static void SetTouches(params Vector2[] positions)
@@ -65,6 +68,7 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             buttonDown = buttonUp = false;
+            keyDown = KeyCode.None;
             current.RemoveAll(t => t.phase == TouchPhase.Ended);
             for (int i = 0; i < current.Count; i++)
             {
@@ -79,6 +83,7 @@ namespace UnityEngine
         {
             current.Clear();
             buttonHeld = buttonDown = buttonUp = false;
+            keyDown = KeyCode.None;
             mousePosition = Vector3.zero;
         }
     }

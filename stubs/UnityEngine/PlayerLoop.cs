@@ -123,6 +123,7 @@ namespace UnityEngine
             mouseTarget = null;
             Time.Reset();
             Input.Reset();
+            Application.isQuitting = false;
             Resources.Reset();
         }
 
