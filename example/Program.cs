@@ -8,6 +8,8 @@
 //   click Type[#N].Method [args]   a button press: that public handler of the scene's object of that
 //                       type, the N-th (the first by default), active ones first; arguments are ints,
 //                       floats, bools, strings, or an object by its GameObject's name[#N] (null for none)
+//   toggle NAME         flips the Toggle of the object of that name (then click its handler)
+//   choose NAME N       sets the Dropdown of the object of that name to entry N (then click its handler)
 //   key K               the key K (Escape, the phone's back key) goes down for one frame
 //   pause, resume       the app leaves the foreground, then comes back
 //   show                the game and UI state, the camera and each active Text with its object's name
@@ -43,6 +45,8 @@ static class Program
                     case "drag": PlayerLoop.Drag(Number(words, 1), Number(words, 2), Number(words, 3), Number(words, 4), FrameTime); break;
                     case "pinch": PlayerLoop.Pinch(Number(words, 1), Number(words, 2), Number(words, 3), Number(words, 4), FrameTime); break;
                     case "click": Click(words); break;
+                    case "toggle": Toggle toggle = (Toggle)Pick(typeof(Toggle), words[1], true); toggle.isOn = !toggle.isOn; break;
+                    case "choose": ((Dropdown)Pick(typeof(Dropdown), words[1], true)).value = int.Parse(words[2]); break;
                     case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); PlayerLoop.Frame(FrameTime); break;
                     case "pause": PlayerLoop.Pause(true); break;
                     case "resume": PlayerLoop.Pause(false); break;

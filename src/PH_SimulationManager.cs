@@ -38,13 +38,23 @@ public class SimulationManager : Singleton<SimulationManager>
 
     void Start()
     {
-   
+        // The focus starts on a valid tile, so the first rain lands on the island.
+        var startTile = RandomNextCoordinate(focusX, focusY);
+        focusX = startTile[0];
+        focusY = startTile[1];
     }
 
     // Update is called once per frame
     void Update()
     {
-	
+        if (!isAutoSimulate)
+            return;
+        _GameUpdateTimer += Time.deltaTime;
+        if (_GameUpdateTimer >= SecondPerTick)
+        {
+            _GameUpdateTimer -= SecondPerTick;
+            GameUpdate(selectedStrategy);
+        }
     }
 
     private void GameUpdate(Strategy strategy)
@@ -63,7 +73,9 @@ public class SimulationManager : Singleton<SimulationManager>
                         focusX = nextTile[0];
                         focusY = nextTile[1];
                     }
-                    Singleton<ParameterFacade>.Instance.RainByCoordinate(focusX, focusY);
+                    // A refused rain ends this tick's loop; the next tick tries again.
+                    if (Singleton<ParameterFacade>.Instance.RainByCoordinate(focusX, focusY) != ERROR_CODE.SUCCESS)
+                        break;
                 }
                 break;
 
@@ -86,7 +98,8 @@ public class SimulationManager : Singleton<SimulationManager>
                 while (IsEnergeEnough())
                 {
  
-                    Singleton<ParameterFacade>.Instance.RainByCoordinate(worktileX, worktileY);
+                    if (Singleton<ParameterFacade>.Instance.RainByCoordinate(worktileX, worktileY) != ERROR_CODE.SUCCESS)
+                        break;
                     var worktile = RandomNextCoordinate(worktileX, worktileY);
                     worktileX = worktile[0];
                     worktileY = worktile[1];
@@ -96,13 +109,15 @@ public class SimulationManager : Singleton<SimulationManager>
             default :
                 while (IsEnergeEnough())
                 {
-                    Singleton<ParameterFacade>.Instance.RainByCoordinate(focusX, focusY);
+                    bool rained = Singleton<ParameterFacade>.Instance.RainByCoordinate(focusX, focusY) == ERROR_CODE.SUCCESS;
                     do {
                         // Random tiles are redrawn until valid, across a 17 by 11 range (x 0 to
                         // 16, y 0 to 10).
                         focusX = UnityEngine.Random.Range(0, 17);
                         focusY = UnityEngine.Random.Range(0, 11);
                     } while (!Singleton<ParameterFacade>.Instance.IsTileValid(focusX, focusY));
+                    if (!rained)
+                        break;
                 }
                 break;
         }
@@ -119,9 +134,28 @@ public class SimulationManager : Singleton<SimulationManager>
 
 
 
+    /// <summary>
+    /// A neighbour on the island in a random direction; from a tile off the island, or one with no
+    /// neighbour on it, a random tile drawn as the default strategy draws one.
+    /// </summary>
     private List<int> RandomNextCoordinate(int curX, int curY)
     {
-        return null;
+        var facade = Singleton<ParameterFacade>.Instance;
+        if (facade.IsTileValid(curX, curY))
+        {
+            foreach (Direction dir in GlobalDefine.ShuffleList(new List<Direction>((Direction[])Enum.GetValues(typeof(Direction)))))
+            {
+                var next = GetLinkedCoordinate(curX, curY, dir);
+                if (facade.IsTileValid(next[0], next[1]))
+                    return next;
+            }
+        }
+        int x, y;
+        do {
+            x = UnityEngine.Random.Range(0, 17);
+            y = UnityEngine.Random.Range(0, 11);
+        } while (!facade.IsTileValid(x, y));
+        return new List<int> { x, y };
     }
 
     /// <summary>

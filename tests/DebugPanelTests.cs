@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -55,5 +56,32 @@ public class DebugPanelTests : GameTest
         panel.dropDown.value = 1;
         panel.onSelectSimulateStrategy(1);
         Assert.Equal(5, Singleton<GlobalDefine>.Instance.WaterConsumeSubtractionRiverEffect);
+    }
+
+    [Fact]
+    public void AutoSimulateRainsByItsStrategyUntilSwitchedOff()
+    {
+        Playing();
+        SimulationUIEvents panel = Find<SimulationUIEvents>();
+        panel.dropDown.value = 1;
+        panel.onSelectSimulateStrategy(1);
+        panel.toggleIsSimulate.isOn = true;
+        panel.onIsSimulateButtonToggled();
+        int energy = Data.Energy, water = Player.GetAllTileGround().Sum(tile => tile._TileGroundData._Water);
+        Wait(4);
+        Assert.True(Data.Energy < energy - 1000);
+        Assert.True(Player.GetAllTileGround().Sum(tile => tile._TileGroundData._Water) > water);
+
+        panel.toggleIsSimulate.isOn = false;
+        panel.onIsSimulateButtonToggled();
+        energy = Data.Energy;
+        Wait(4);
+        Assert.True(Data.Energy >= energy);
+
+        Data.Energy = 100;
+        panel.toggleIsSimulate.isOn = true;
+        panel.onIsSimulateButtonToggled();
+        Wait(4);
+        Assert.True(Data.Energy >= 100);
     }
 }
