@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The cloud character: it floats over the island, says the tips (texts cloudTipsStart on) every
-/// cloudAutoTalkInterval seconds while it moves by itself, and answers what the player does.
+/// cloudAutoTalkInterval seconds while it moves by itself over the island, and answers what the player does.
 /// </summary>
 public class CloudManager : Singleton<CloudManager>
 {
@@ -49,6 +49,13 @@ public class CloudManager : Singleton<CloudManager>
             {
                 _TalkTimer = 0;
                 Talk(Text(define.cloudTipsStart + Random.Range(0, define.cloudTipsCount)), define.cloudAutoTalkInterval);
+            }
+            // Between moves it drifts to another ground of the island, at the pace of its first move.
+            if (_MoveLeft <= 0)
+            {
+                System.Collections.Generic.List<TileGround> grounds = Singleton<Player>.Instance.GetAllTileGround();
+                Vector3 over = grounds[Random.Range(0, grounds.Count)].transform.position;
+                MoveTo(new Vector3(over.x, over.y, CloudObject.transform.position.z), 16, false);
             }
         }
     }

@@ -31,6 +31,20 @@ public class EventManager
 
     public void UpdateEvent(int ticks)
     {
+        // The hotel pays for each full day its guests stay, the last one too: the ticks of the stay
+        // that this update covers count before the hotel can leave. The buy-back price follows what it paid.
+        EventData hotel = GetEventData(IslandEventType.Hotel);
+        if (hotel != null)
+        {
+            _HotelTicks += Mathf.Min(ticks, hotel._Ticks);
+            while (_HotelTicks >= TicksPerDay)
+            {
+                _HotelTicks -= TicksPerDay;
+                _HotelDiamond += Singleton<GlobalDefine>.Instance.DiamondPerDayByHotel;
+                hotel.Parameter += Singleton<GlobalDefine>.Instance.DiamondPerDayByHotel;
+            }
+        }
+
         foreach (EventData data in _EventDataList)
         {
             if (data._Expired || data._Ticks <= 0)
@@ -38,19 +52,6 @@ public class EventManager
             data._Ticks -= ticks;
             if (data._Ticks <= 0)
                 data._Expired = true;
-        }
-
-        // The hotel pays for each full day its guests stay; the buy-back price follows what it paid.
-        EventData hotel = GetEventData(IslandEventType.Hotel);
-        if (hotel != null)
-        {
-            _HotelTicks += ticks;
-            while (_HotelTicks >= TicksPerDay)
-            {
-                _HotelTicks -= TicksPerDay;
-                _HotelDiamond += Singleton<GlobalDefine>.Instance.DiamondPerDayByHotel;
-                hotel.Parameter += Singleton<GlobalDefine>.Instance.DiamondPerDayByHotel;
-            }
         }
 
         // The ape's event lasts while an ape lives on the island.

@@ -172,7 +172,16 @@ public class MainScene : MonoBehaviour
         for (int i = 0; i < labels.Length; i++)
             labels[i].GetComponent<TextAdjustment>().m_saver.TextID = 2400 + i;
 
+        // Texts that the code shows and hides with their layout stand inside it.
         UIMonsterClock clock = ui.GetUIController<UIMonsterClock>(UITAG.MonsterClock);
+        clock.Timer.transform.SetParent(clock.BoostLayout.transform, false);
+        UIFunctionButton functionButton = ui.GetUIController<UIFunctionButton>(UITAG.FunctionButton);
+        functionButton.HintText.transform.SetParent(functionButton.HintImage.transform, false);
+        UICombinePanel combine = ui.GetUIController<UICombinePanel>(UITAG.UICombination);
+        combine.ProductTitle.transform.SetParent(combine.ProductLayout.transform, false);
+        UIMissionLayout mission = ui.GetUIController<UIMissionLayout>(UITAG.Mission);
+        mission.HeightText.transform.SetParent(mission.RecoverLayout.transform, false);
+        mission.FoodText.transform.SetParent(mission.RecoverLayout.transform, false);
         Fill(clock.ConfirmIcon, 8, clock.ConfirmLayout.transform, "ConfirmIcon");
         Fill(clock.BoostIcon, 8, clock.BoostLayout.transform, "BoostIcon");
         foreach (Image icon in clock.ConfirmIcon)

@@ -22,6 +22,10 @@ public class ShootingStarController
     {
         starUpdateTime = 0;
 
+        // Resetting to MinValue on construction means a star can be collected again in every new
+        // session, not just once per day.
+        Singleton<Player>.Instance._playerData.LastGetShootingStar = DateTime.MinValue;
+
         if (Singleton<GlobalDefine>.Instance.IsDuringPrideCampaign())
         {
             isEvent = true;

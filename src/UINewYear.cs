@@ -59,7 +59,7 @@ public class UINewYear : BasicUIController
             string diamond = Singleton<TableManager>.Instance._LocalizationTextTable[Singleton<TableManager>.Instance._ItemTable[4].NameID].textDic[Singleton<Player>.Instance._CurrentLanguage];
             
             string finaltext = string.Format(Singleton<TableManager>.Instance._LocalizationTextTable[2130].textDic[Singleton<Player>.Instance._CurrentLanguage],  
-                diamond, Singleton<GlobalDefine>.Instance.DiamondOfRedEnvelope.ToString());
+                Singleton<GlobalDefine>.Instance.DiamondOfRedEnvelope.ToString(), diamond);
             popup.show(finaltext, OnConfirmBuyRedEnvelope, null, true, false, true);
         }
         // Runs on both branches, so the shown count drops right after one is spent.

@@ -64,7 +64,7 @@ public class SeasonTests : GameTest
         UINewYear newYear = Find<UINewYear>();
 
         newYear.OnClickOpenRedEnvelope();
-        Assert.StartsWith("Buy one?", Find<TextPopUp>().content.text);
+        Assert.Equal("Buy one for 3 diamonds?", Find<TextPopUp>().content.text);
         Find<TextPopUp>().yesActionFunc();
         Frames(2);
         Assert.Equal("Not enough diamonds.", Find<TextPopUp>().content.text);

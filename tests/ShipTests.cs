@@ -31,7 +31,7 @@ public class ShipTests : GameTest
     }
 
     [Fact]
-    public void AHotelPaysForEachFullDayAndItsLandGoesBackWhenItsStayEnds()
+    public void AHotelPaysForEachFullDayToTheLastAndItsLandGoesBackWhenItsStayEnds()
     {
         Playing();
         Assert.True(Events.NewShip(ShipEventType.Hotel));
@@ -54,6 +54,9 @@ public class ShipTests : GameTest
         Assert.False(Events.HasEvent(IslandEventType.Hotel));
         Assert.False(tile.HasEffect(TileGroundEffectType.Hotel));
         Assert.Empty(Events._EventDataList);
+        Assert.Equal(6, Events.CurrentHotelDiamond());
+        Find<HotelView>().OnClickHotel();
+        Assert.Equal(9, Data.GameCoin);
     }
 
     [Fact]

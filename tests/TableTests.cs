@@ -35,7 +35,7 @@ public class TableTests
         Assert.Equal(ItemFunctionType.Meteor, tables._ItemTable[1].FunctionType);
         Assert.Equal(3, tables._ItemTable[2004].LastingTime);
         Assert.Equal("Nicht genug Diamanten.", tables._LocalizationTextTable[2029].textDic[SystemLanguage.German]);
-        Assert.Equal(3, tables._ProbabilityTable[3].probabilityList.Count);
+        Assert.Equal(4, tables._ProbabilityTable[3].probabilityList.Count);
         Assert.NotEqual(0, tables._DailyRewardsTable[7].bigDay);
         Assert.Equal(5, tables.GetAchievementTableByID((int)AchievementCounter.Stylist).Target.Length);
         Assert.Equal(GroundType.EGT_Oasis_1, tables.GetCombineGroundTableByID(1).type);
