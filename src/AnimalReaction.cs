@@ -6,11 +6,9 @@ using UnityEngine;
 public class AnimalReaction : MonoBehaviour
 {
     public GameObject EmotionRoot;
-    public EmotionType LastEmotion;
 
     public void ShowEmotion(EmotionType type)
     {
-        LastEmotion = type;
         var prefabs = Singleton<GlobalDefine>.Instance._EmotionPrefabs;
         if ((int)type < prefabs.Count)
         {

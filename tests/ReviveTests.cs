@@ -26,7 +26,8 @@ public class ReviveTests : GameTest
         TileGround home = Player.GetAllTileGround().Single(t => t.HasMonster(3));
         Assert.True(home._TileGroundData._CurrentGroundType >= GroundType.EGT_Grassland_1 && home._TileGroundData._CurrentGroundType <= GroundType.EGT_Grassland_4);
         Assert.Equal(0, Bag.CheckItemQuantity(1003));
-        Assert.Equal(EmotionType.Love, Singleton<MonsterViewManager>.Instance.GetMonsterViewByMonsterData(home.GetMonsterData(3)).GetComponent<AnimalReaction>().LastEmotion);
+        AnimalReaction reaction = Singleton<MonsterViewManager>.Instance.GetMonsterViewByMonsterData(home.GetMonsterData(3)).GetComponent<AnimalReaction>();
+        Assert.Equal("Emotion" + (int)EmotionType.Love + "(Clone)", reaction.EmotionRoot.transform.GetChild(0).gameObject.name);
     }
 
     [Fact]

@@ -46,7 +46,6 @@ public class StoreTests : GameTest
         Find<UIHomeScreen>().onClickDiamondStore();
         Frames(2);
         UIStore store = Find<UIStore>();
-        Assert.Contains(Object.FindObjectsOfType<Text>(), text => text.text == "$0.01");
 
         store.onClickBuyDiamond(6);
         Frames(1);

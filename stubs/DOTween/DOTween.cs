@@ -1,5 +1,4 @@
 // Stand-in for DOTween: the game imports the namespace and calls nothing in it.
 namespace DG.Tweening
 {
-    public static class DOTween { }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Google Play Games plugin (0.9.x API; the service is not available here). Sign-in
-// answers signed in as one local player; achievements and leaderboard scores are recorded and
+// answers signed in as one local player; achievements are recorded and leaderboard scores logged, both
 // answered true; callbacks arrive in the next frame, as the service's do.
 using System;
 using System.Collections.Generic;
@@ -29,9 +29,8 @@ namespace GooglePlayGames
         public static bool DebugLogEnabled { get; set; }
         public static PlayGamesPlatform Instance => instance ?? (instance = new PlayGamesPlatform());
 
-        /// <summary>Achievement steps and leaderboard scores reported, by id.</summary>
+        /// <summary>Achievement steps reported, by id.</summary>
         public readonly Dictionary<string, int> AchievementSteps = new Dictionary<string, int>();
-        public readonly Dictionary<string, long> Scores = new Dictionary<string, long>();
 
         public ILocalUser localUser { get; } = new PlayGamesLocalUser();
         public ISavedGameClient SavedGame { get; } = new CloudSavedGameClient();
@@ -56,7 +55,7 @@ namespace GooglePlayGames
 
         public void ReportScore(long score, string board, Action<bool> callback)
         {
-            Scores[board] = score;
+            Debug.Log("Score " + board + " " + score);
             PlayerLoop.Post(() => callback?.Invoke(true));
         }
     }
@@ -68,13 +67,10 @@ namespace GooglePlayGames.BasicApi
 {
     public struct PlayGamesClientConfiguration
     {
-        public bool EnableSavedGames { get; private set; }
-
         public class Builder
         {
-            bool savedGames;
-            public Builder EnableSavedGames() { savedGames = true; return this; }
-            public PlayGamesClientConfiguration Build() => new PlayGamesClientConfiguration { EnableSavedGames = savedGames };
+            public Builder EnableSavedGames() => this;
+            public PlayGamesClientConfiguration Build() => new PlayGamesClientConfiguration();
         }
     }
 

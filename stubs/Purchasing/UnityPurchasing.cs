@@ -1,7 +1,7 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing; no store is reachable here). The store initialises
-// with the products the game defines, each priced as Unity's fake store prices them. Every purchase
-// answers failed (unpaid); only a test's own call (PayNextPurchase) makes the next purchase succeed.
-// A receipt check always refuses.
+// with the products the game defines, each with the price string "$0.01". Every purchase answers
+// failed (unpaid); only a test's own call (PayNextPurchase) makes the next purchase succeed. The
+// Security namespace, which the game imports, is empty: the game checks no receipt.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -42,7 +42,6 @@ namespace UnityEngine.Purchasing
     public class ProductCollection
     {
         internal readonly List<Product> list = new List<Product>();
-        public Product[] all => list.ToArray();
         public Product WithID(string id) => list.FirstOrDefault(p => p.definition.id == id);
     }
 
@@ -75,7 +74,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
-        void InitiatePurchase(string productId);
     }
 
     public static class UnityPurchasing
@@ -98,7 +96,6 @@ namespace UnityEngine.Purchasing
             readonly IStoreListener listener;
             public Store(IStoreListener listener) { this.listener = listener; }
             public ProductCollection products { get; } = new ProductCollection();
-            public void InitiatePurchase(string productId) => InitiatePurchase(products.WithID(productId));
 
             public void InitiatePurchase(Product product)
             {
@@ -116,10 +113,4 @@ namespace UnityEngine.Purchasing
 
 namespace UnityEngine.Purchasing.Security
 {
-    public class IAPSecurityException : System.Exception { }
-
-    public class CrossPlatformValidator
-    {
-        public void Validate(string receipt) => throw new IAPSecurityException();
-    }
 }

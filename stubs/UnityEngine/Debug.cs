@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Debug and Time: the log goes to standard output (errors to standard
+// Stand-in for UnityEngine.Debug and Time: the log goes to standard output (warnings and errors to standard
 // error) and to Application.logMessageReceived; game time is advanced by the player loop.
 using System;
 

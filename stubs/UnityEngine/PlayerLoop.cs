@@ -44,8 +44,6 @@ namespace UnityEngine
                 }
             foreach (var mb in behaviours.ToArray())
                 if (mb.started && mb.isActiveAndEnabled && !mb.destroyed) Send(mb, "Update", null);
-            foreach (var mb in behaviours.ToArray())
-                if (mb.started && mb.isActiveAndEnabled && !mb.destroyed) Send(mb, "LateUpdate", null);
 
             foreach (var co in coroutines.ToArray())
                 if (!co.done && !co.endOfFrame && Time.timeAsDouble >= co.resumeAt) Step(co);

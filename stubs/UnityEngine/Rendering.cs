@@ -134,7 +134,6 @@ namespace UnityEngine
         }
         public void SetBool(string name, bool value) => bools[name] = value;
         public void SetInteger(string name, int value) => ints[name] = value;
-        public void Play(string stateName) => triggers.Add(stateName);
     }
 
     public class AudioSource : Behaviour

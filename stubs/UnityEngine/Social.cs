@@ -48,12 +48,10 @@ namespace UnityEngine.EventSystems
     public class EventSystem : Behaviour
     {
         public static EventSystem current => Object.FindObjectOfType<EventSystem>();
-        public bool IsPointerOverGameObject() => false;
         public bool IsPointerOverGameObject(int pointerId) => false;
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public static class SceneManager { }
 }
