@@ -175,10 +175,17 @@ public class MainScene : MonoBehaviour
         // Texts that the code shows and hides with their layout stand inside it.
         UIMonsterClock clock = ui.GetUIController<UIMonsterClock>(UITAG.MonsterClock);
         clock.Timer.transform.SetParent(clock.BoostLayout.transform, false);
+        clock.ConfirmTime.transform.SetParent(clock.ConfirmLayout.transform, false);
+        clock.EnergyBoostButton.transform.SetParent(clock.BoostLayout.transform, false);
+        clock.EnergyBoostText.transform.SetParent(clock.EnergyBoostButton.transform, false);
+        clock.DiamondCostText.transform.SetParent(clock.BoostLayout.transform, false);
+        clock.EnergyCostText.transform.SetParent(clock.BoostLayout.transform, false);
+        clock.AnswerGroupText.transform.SetParent(clock.AnswerLayout.transform, false);
         UIFunctionButton functionButton = ui.GetUIController<UIFunctionButton>(UITAG.FunctionButton);
         functionButton.HintText.transform.SetParent(functionButton.HintImage.transform, false);
         UICombinePanel combine = ui.GetUIController<UICombinePanel>(UITAG.UICombination);
         combine.ProductTitle.transform.SetParent(combine.ProductLayout.transform, false);
+        combine.gradientArea.SetParent(combine.CompositionLayout.transform, false);
         UIMissionLayout mission = ui.GetUIController<UIMissionLayout>(UITAG.Mission);
         mission.HeightText.transform.SetParent(mission.RecoverLayout.transform, false);
         mission.FoodText.transform.SetParent(mission.RecoverLayout.transform, false);

@@ -25,6 +25,7 @@ public class CreatureTests : GameTest
         Find<UIMonsterClock>().OnClickConfirmNextMonster();
         Assert.Equal(SearchMonsterState.Wait, Data.NextMonsterState);
         Assert.Equal(80, Data.NextMonsterTick);
+        Assert.False(Find<UIMonsterClock>().ConfirmTime.gameObject.activeInHierarchy);
         Data.GameCoin = 5;
         Find<UIMonsterClock>().OnBoostWithDiamond();
         Find<TextPopUp>().yesActionFunc();

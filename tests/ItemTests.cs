@@ -118,5 +118,6 @@ public class ItemTests : GameTest
         Assert.Equal(0, Bag.CheckItemQuantity(0));
         Assert.Equal(0, Bag.CheckItemQuantity(13));
         Assert.True(panel.ProductLayout.activeSelf);
+        Assert.False(panel.gradientArea.gameObject.activeInHierarchy);
     }
 }
