@@ -162,8 +162,9 @@ public class AlbumItem : MonoBehaviour {
             {
                 if (CheckIfVisible())
                 {
-                    // The file is read again each time the item settles in view, and the texture
-                    // made before is not destroyed first.
+                    // The file is read again each time the item settles in view; a texture still
+                    // loaded and the sprite made from it are destroyed first.
+                    if (mainTexture != null) { Destroy(pic.sprite); Destroy(mainTexture); }
                     mainTexture = LoadTexture(path);
                     Sprite t = null;
                     if (mainTexture != null)

@@ -277,7 +277,7 @@ public class GameController : Singleton<GameController> {
 
     }
     else {
-      CurrentGameState = GameState.EGS_Load;
+      failProcess();
     }
   }
 
@@ -373,12 +373,12 @@ public class GameController : Singleton<GameController> {
   }
   public void setAndOpenDailyRewards() {
 
-    if (DateTime.Now.Date.Day == Singleton<Player>.Instance._playerData.LastGetloginRewardDay)
+    if (DateTime.Now.Date.Ticks / TimeSpan.TicksPerDay == Singleton<Player>.Instance._playerData.LastGetloginRewardDay)
       return;
     if (IsJustEndNewbie)
       return;
 
-    Singleton<Player>.Instance._playerData.LastGetloginRewardDay = DateTime.Now.Date.Day;
+    Singleton<Player>.Instance._playerData.LastGetloginRewardDay = (int)(DateTime.Now.Date.Ticks / TimeSpan.TicksPerDay);
     Singleton<Player>.Instance._playerData.IsGetLoginRewards = false;
     Singleton<Player>.Instance._playerData.LoginRewardsDays++;
 

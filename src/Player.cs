@@ -906,7 +906,7 @@ public class Player : Singleton<Player> {
 
 		// Each block runs once, when the save comes from a version below the threshold and the app
 		// is at or above it. LastVersionCode is updated at the end so the upgrade does not repeat.
-		if (Singleton<Player> .Instance._playerData.LastVersionCode < 10400 && 10400 < bundleVersionCode) {
+		if (Singleton<Player> .Instance._playerData.LastVersionCode < 10400 && 10400 <= bundleVersionCode) {
 			//舊存檔新增的限時活動沒有結束時間，需要給予手動結束時間
 			EventData data = _EventManager.GetEventData(IslandEventType.MonsterHunter);
 			if (data != null)

@@ -173,12 +173,14 @@ public class UIGroundInfoPanel : BasicUIController
 
                     // Reuses pooled icons by index and instantiates a new one when the pool runs
                     // out. Icons are never destroyed, only hidden, so the list only grows.
-                    if (MonsterIcon.Count > MonsterCount)
+                    if (MonsterIcon.Count > MonsterCount || view._TouchCollider == null)
                     {
-                        // On a null collider this logs, keeps CurIcon from the previous creature,
-                        // and then still dereferences the collider below.
+                        // On a null collider this logs and skips the creature: it gets no icon.
                         if (view._TouchCollider == null)
+                        {
                             Debug.LogError("TouchCollider not assign , ID :" + view._monsterData._MonsterID);
+                            continue;
+                        }
                         else
                         {
                             CurIcon = MonsterIcon[MonsterCount];
@@ -211,10 +213,13 @@ public class UIGroundInfoPanel : BasicUIController
                     continue;
 
                 // Same pooling rule as the combined branch above.
-                if (MonsterIcon.Count > MonsterCount)
+                if (MonsterIcon.Count > MonsterCount || view._TouchCollider == null)
                 {
                     if (view._TouchCollider == null)
+                    {
                         Debug.LogError("TouchCollider not assign , ID :" + view._monsterData._MonsterID);
+                        continue;
+                    }
                     else
                     {
                         CurIcon = MonsterIcon[MonsterCount];

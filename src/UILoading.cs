@@ -51,6 +51,14 @@ public class UILoading : MonoBehaviour
 	{
 		gameObject.SetActive(true);
 
+		// A fade-out at the last close left the texts transparent.
+		var loadingTextColor = loadingText.color;
+		loadingTextColor.a = 1;
+		loadingText.color = loadingTextColor;
+		var tipsColor = tipsText.color;
+		tipsColor.a = 1;
+		tipsText.color = tipsColor;
+
 		// Random.Range with ints excludes the upper bound, so only indices 0, 1 and 2 are picked
 		// whatever the list sizes are.
 		SetLoadingType(UnityEngine.Random.Range(0, 3));

@@ -535,8 +535,9 @@ public class UIMonsterClock : BasicUIController
         {
             for (int i = 0; i < BoostIcon.Count; i++)
             {
-                if (Player.Instance._playerData.NextMonsterCandidate.Count >= i)
+                if (Player.Instance._playerData.NextMonsterCandidate.Count > i)
                 {
+                    BoostIcon[i].gameObject.SetActive(true);
                     Vector3 tempPos = DiamondBoostButton.transform.localPosition;
                     tempPos.x = 0;
                     DiamondBoostButton.transform.localPosition = tempPos;
@@ -547,6 +548,10 @@ public class UIMonsterClock : BasicUIController
                         BoostIcon[i].sprite = icon;
                         BoostIcon[i].GetComponentInChildren<Text>().text = string.Empty;
                     }
+                }
+                else
+                {
+                    BoostIcon[i].gameObject.SetActive(false);
                 }
             }
         }

@@ -153,7 +153,7 @@ public class UIPageView : MonoBehaviour
             {
                 float movedDistance = scrollview.viewport.sizeDelta.y * _currentPage - scrollview.content.localPosition.y;
                 if (movedDistance > scrollview.viewport.sizeDelta.y / 12f) targetPage = _currentPage + 1;
-                else if (movedDistance < scrollview.viewport.sizeDelta.y / 12f) targetPage = _currentPage - 1;
+                else if (movedDistance < -scrollview.viewport.sizeDelta.y / 12f) targetPage = _currentPage - 1;
             }
         }
         else
@@ -169,7 +169,7 @@ public class UIPageView : MonoBehaviour
             {
                 float movedDistance = scrollview.viewport.sizeDelta.y * _currentPage - scrollview.content.localPosition.y;
                 if (movedDistance > scrollview.viewport.sizeDelta.y / 4f) targetPage = _currentPage + 1;
-                else if (movedDistance < scrollview.viewport.sizeDelta.y / 4f) targetPage = _currentPage - 1;
+                else if (movedDistance < -scrollview.viewport.sizeDelta.y / 4f) targetPage = _currentPage - 1;
             }
         }
 

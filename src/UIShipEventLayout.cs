@@ -409,9 +409,10 @@ public class UIShipEventLayout : BasicUIController
 					Image ima = item.AddComponent<Image>();
 					Button  btn = item.AddComponent<Button>();
 					// The item and its components are already created before this check, so a
-					// skipped row still leaves a GameObject behind.
+					// skipped row destroys them.
 					if(!Singleton<TableManager>.Instance._ItemTable.ContainsKey(R.Value.TargetItemID))
 					{
+						Destroy(item);
 						continue;
 					}
 					ItemTableData itd = Singleton<TableManager>.Instance._ItemTable[R.Value.TargetItemID];
@@ -420,6 +421,7 @@ public class UIShipEventLayout : BasicUIController
 					item.GetComponent<RectTransform>().SetParent(SelectScrollView.content.transform);
 					item.SetActive(true);
 					item.GetComponent<RectTransform>().sizeDelta = new Vector2(150,150);
+					SelectObject.Add(item);
 					
 				}
 				break;
@@ -431,6 +433,7 @@ public class UIShipEventLayout : BasicUIController
 					Button  btn = item.AddComponent<Button>();
 					if(Singleton<Player>.Instance.GetMonsterDataByID(M.Key).Count <=0)
 					{
+						Destroy(item);
 						continue;
 					}
 					string path = string.Format("MonsterIcon/Icon_{0:000}",M.Key);
@@ -439,6 +442,7 @@ public class UIShipEventLayout : BasicUIController
 					item.GetComponent<RectTransform>().SetParent(SelectScrollView.content.transform);
 					item.SetActive(true);
 					item.GetComponent<RectTransform>().sizeDelta = new Vector2(150,150);
+					SelectObject.Add(item);
 				}
 				break;
 

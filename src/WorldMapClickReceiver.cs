@@ -135,9 +135,9 @@ public class WorldMapClickReceiver : MonoBehaviour {
         {
             if (EventSystem.current.IsPointerOverGameObject(touches[0].fingerId))
             {
-                return;
+                touchCanceled = true;
             }
-            // Any release over UI returns early, before the highlight is cleared and before
+            // A release over UI cancels the tap: no tool runs, but the highlight is cleared and
             // isMouseDown and currentOpenTile are reset.
             beginTouchPosition = touches[0].position;
         }
@@ -372,10 +372,10 @@ public class WorldMapClickReceiver : MonoBehaviour {
                     Vector3 mousePosition = Camera.main.ScreenToWorldPoint(touches[0].position);
                     Vector3 summonPosition = new Vector3(mousePosition.x, mousePosition.y, 0);
                     Vector2 coor2 = PointToCoordinate(mousePosition.x, mousePosition.y);
-                    TileGround focusGround = Singleton<Player>.Instance.GetTileByCoordinate((int)coor2.x, (int)coor2.y);
+                    TileGround focusGround = Singleton<Player>.Instance.GetTileByCoordinate((int)coor2.x, (int)coor2.y) ?? currentOpenTile;
 
-                    // Hex coordinates of the tapped point; focusGround is not checked for null
-                    // before its neighbours are read.
+                    // Hex coordinates of the tapped point; a release off the map falls back to the
+                    // pressed tile.
                     List<TileGround> NearGround = focusGround.GetNearGrounds();
                     currentOpenGround = focusGround;
                     foreach (KeyValuePair<CustomVector3, DecorationItem> deco in Singleton<Player>.Instance._playerData.Decorations)

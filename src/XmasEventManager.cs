@@ -126,6 +126,8 @@ public class XmasEventManager : Singleton<XmasEventManager>
         {
             Singleton<AnalyticsManager>.Instance.LogEvent(AnalyticsEventCategory.Xmas, "ClickSanta",string.Empty,0);
             SantaAppear = false;
+            SantaRest = true;
+            SantaTimer = 0;
             Singleton<Player>.Instance._playerData.seasonEventData.LastGiftTime = DateTime.Now;
             Singleton<ItemBagManager>.Instance.UpdateBag(2012, 1);
             StartCoroutine(SantaEscape());

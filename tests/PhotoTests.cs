@@ -41,7 +41,14 @@ public class PhotoTests : GameTest
         Find<UIIllustration>().IconClicked(3);
         Assert.Equal(Screen.width, Find<UIIllustration>().Picture.sprite.texture.width);
         Find<UIIllustration>().onClickUIAlbum();
-        Assert.Single(Object.FindObjectsOfType<AlbumItem>());
+        AlbumItem item = Object.FindObjectsOfType<AlbumItem>().Single();
+        item.transform.position = new Vector3(500, 900, 0);
+        Frames(3);
+        Sprite shown = item.pic.sprite;
+        item.transform.position = new Vector3(540, 900, 0);
+        Frames(3);
+        Assert.NotSame(shown, item.pic.sprite);
+        Assert.False(shown.texture);
     }
 
     [Fact]

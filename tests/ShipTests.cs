@@ -96,7 +96,13 @@ public class ShipTests : GameTest
         Assert.Equal(0, Singleton<ItemBagManager>.Instance.CheckItemQuantity(8));
         Assert.True(Find<UIShipEventLayout>().MonsterHunterLayout.activeSelf);
         Assert.Equal(3, Events._EventDataCache.Parameter);
-        Find<UIShipEventLayout>().OnClickConfirm();
+        UIShipEventLayout layout = Find<UIShipEventLayout>();
+        layout.SetScrollView(ShipEventType.MonsterHunter);
+        layout.SetScrollView(ShipEventType.MonsterHunter);
+        Frames(1);
+        Assert.Single(layout.SelectObject);
+        Assert.Equal(1, layout.SelectScrollView.content.childCount);
+        layout.OnClickConfirm();
         Frames(1);
 
         Assert.False(tile.HasMonster(3));

@@ -37,6 +37,9 @@ public class StartTests : GameTest
         Assert.Equal(3, loaded._TileGroundData._monsters[0]._MonsterID);
         Assert.Same(loaded, loaded._TileGroundData._monsters[0]._Parent);
         Assert.Contains(Singleton<TimeLineManager>.Instance.timeLineDic.Values, entry => entry.parameter == "12007");
+
+        Find<UIManager>().OpenLoading();
+        Assert.Equal(1, Find<UIManager>().loading.loadingText.color.a);
     }
 
     [Fact]
