@@ -372,13 +372,13 @@ public class GameController : Singleton<GameController> {
     }
   }
   public void setAndOpenDailyRewards() {
-
-    if (DateTime.Now.Date.Ticks / TimeSpan.TicksPerDay == Singleton<Player>.Instance._playerData.LastGetloginRewardDay)
+    int today = (int)(DateTime.Now.Date.Ticks / TimeSpan.TicksPerDay);
+    if (today == Singleton<Player>.Instance._playerData.LastGetloginRewardDay)
       return;
     if (IsJustEndNewbie)
       return;
 
-    Singleton<Player>.Instance._playerData.LastGetloginRewardDay = (int)(DateTime.Now.Date.Ticks / TimeSpan.TicksPerDay);
+    Singleton<Player>.Instance._playerData.LastGetloginRewardDay = today;
     Singleton<Player>.Instance._playerData.IsGetLoginRewards = false;
     Singleton<Player>.Instance._playerData.LoginRewardsDays++;
 

@@ -62,8 +62,7 @@ public class WorldMapGrid : MonoBehaviour {
     {
         foreach (KeyValuePair<int, SpriteRenderer> item in _Grids)
         {
-            item.Value.GetComponent<SpriteRenderer>().sprite = Singleton<UIManager>.Instance.tileGrid1;
-            item.Value.color = Singleton<Player>.Instance.GetTileByTag(item.Key).IsTopWaterRank() ? new Color(0.8f, 0.9f, 0.8f, 1.0f) : new Color(1f, 1f, 1f, 1f);
+            SetGridSelected(item.Key, false);
         }
     }
 
@@ -130,12 +129,8 @@ public class WorldMapGrid : MonoBehaviour {
         if (_Visible)
         {
             Singleton<AnalyticsManager>.Instance.LogTimingEvent(AnalyticsEventCategory.Map.ToString(), (long)_StayTimer, "UseRain", string.Empty);
-            _StayTimer = 0;
         }
-        else
-        {
-            _StayTimer = 0;
-        }
+        _StayTimer = 0;
         _isShowArea = true;
         _TargetPosition = new Vector2(x, y);
         _Visible = true;
