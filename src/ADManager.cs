@@ -183,7 +183,7 @@ public class ADManager : Singleton<ADManager>
         // The count and the achievement counter both go up even when no ad could be shown.
         count++;
 
-        Singleton<Player>.Instance._playerData.AchievementCounter[15]++;
+        Singleton<Player>.Instance._playerData.AchievementCounter[(int)AchievementCounter.Trader]++;
         Singleton<Player>.Instance.achievementChecker(AchievementCounter.Trader);
     }
 

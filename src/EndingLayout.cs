@@ -30,7 +30,7 @@ public class EndingLayout : BasicUIController
 
     /// <summary>
     /// The clean ending expires all events, clears the listed tile effects and toxicity, and kills
-    /// every monster with ID 49; it then marks the game ended.
+    /// every ape; it then marks the game ended.
     /// </summary>
     public void OnClean()
     {
@@ -52,7 +52,7 @@ public class EndingLayout : BasicUIController
 			current2._TileGroundData._Toxic = 0;
 		}
 		Singleton<ToxicEffectControl>.Instance.SetToxicEffectDirty();
-		List<MonsterData> monsterDataByID = Singleton<Player>.Instance.GetMonsterDataByID(49);
+		List<MonsterData> monsterDataByID = Singleton<Player>.Instance.GetMonsterDataByID((int)SolriRo.MonsterId.Ape);
 		for (int i = 0; i < monsterDataByID.Count; i++)
 		{
 			monsterDataByID[i].Die();

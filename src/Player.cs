@@ -275,7 +275,7 @@ public class Player : Singleton<Player> {
         // ViewIndex is 1-based against SkinCondition, and 0 means the default look.
         if (_playerData.NextMonsterData._ViewIndex > 0 && _playerData.NextMonsterData._MonsterTableData.SkinCondition[_playerData.NextMonsterData._ViewIndex - 1] == 1)
         {
-            _playerData.AchievementCounter[25]++;
+            _playerData.AchievementCounter[(int)AchievementCounter.Stylist]++;
         }
 
         _playerData.NextMonsterState = SearchMonsterState.None;
@@ -535,7 +535,7 @@ public class Player : Singleton<Player> {
                 a++;
             }
         }
-        _playerData.AchievementCounter[1] = a;
+        _playerData.AchievementCounter[(int)AchievementCounter.Geologist] = a;
 
         achievementChecker(AchievementCounter.Geologist);
     }
@@ -564,7 +564,7 @@ public class Player : Singleton<Player> {
                 else if (pair.Value.currentState == MonsterState.Extinct) {
                     Singleton<AnalyticsManager>.Instance.LogEvent(AnalyticsEventCategory.FieldGuide, "CreatureRestore", pair.Key.ToString(), 0);
                     pair.Value.currentState = MonsterState.Discover;
-                    _playerData.AchievementCounter[4]++;
+                    _playerData.AchievementCounter[(int)AchievementCounter.Geneticist]++;
                     achievementChecker(AchievementCounter.Geneticist);
 
                 }
@@ -590,7 +590,7 @@ public class Player : Singleton<Player> {
                     TimeLineData _TimeLineData = new TimeLineData(iconPath + pair.Key.ToString() + "_Extinct", 6002, false, string.Empty);
                     Singleton<TimeLineManager>.Instance.add(System.DateTime.Now, _TimeLineData);
 
-                    _playerData.AchievementCounter[3]++;
+                    _playerData.AchievementCounter[(int)AchievementCounter.Historian]++;
                     achievementChecker(AchievementCounter.Historian);
                 }
             }

@@ -13,7 +13,7 @@ public class UINewYear : BasicUIController
     public Animator RedEnvelopeIcon;
 
     /// <summary>
-    /// Fills the localized texts in the current language and shows how many of item 4 the player
+    /// Fills the localized texts in the current language and shows how many red envelopes the player
     /// holds.
     /// </summary>
     public void UpdateUI()
@@ -24,7 +24,7 @@ public class UINewYear : BasicUIController
             Singleton<TableManager>.Instance._LocalizationTextTable[2147].textDic[Singleton<Player>.Instance._CurrentLanguage];
         redEnvelopeDescription.text =   
             Singleton<TableManager>.Instance._LocalizationTextTable[2151].textDic[Singleton<Player>.Instance._CurrentLanguage];
-        redEnvelopeQuantity.text = "x" + Singleton<ItemBagManager>.Instance.CheckItemQuantity(4).ToString();
+        redEnvelopeQuantity.text = "x" + Singleton<ItemBagManager>.Instance.CheckItemQuantity((int)SolriRo.ItemId.RedEnvelope).ToString();
     }
 
     public override bool OpenUI()
@@ -41,14 +41,14 @@ public class UINewYear : BasicUIController
     }
 
     /// <summary>
-    /// With at least one of item 4, one is spent before drawing from gacha pool 2. With none, a
+    /// With at least one red envelope, one is spent before drawing from gacha pool 2. With none, a
     /// confirm popup offers to buy one for DiamondOfRedEnvelope.
     /// </summary>
     public void OnClickOpenRedEnvelope()
     {
-        if (Singleton<ItemBagManager>.Instance.CheckItemQuantity(4) > 0)
+        if (Singleton<ItemBagManager>.Instance.CheckItemQuantity((int)SolriRo.ItemId.RedEnvelope) > 0)
         {
-            Singleton<ItemBagManager>.Instance.UpdateBag(4, -1);
+            Singleton<ItemBagManager>.Instance.UpdateBag((int)SolriRo.ItemId.RedEnvelope, -1);
             PlayerItem retItem = Singleton<GachaManager>.Instance.Draw(2);
             StartCoroutine(DrawEffect(retItem));
         }
@@ -56,7 +56,7 @@ public class UINewYear : BasicUIController
         {
             TextPopUp popup = Singleton<UIManager>.Instance.GetUIController<TextPopUp>(UITAG.TextPopUp);
             popup.OpenUI();
-            string diamond = Singleton<TableManager>.Instance._LocalizationTextTable[Singleton<TableManager>.Instance._ItemTable[4].NameID].textDic[Singleton<Player>.Instance._CurrentLanguage];
+            string diamond = Singleton<TableManager>.Instance._LocalizationTextTable[Singleton<TableManager>.Instance._ItemTable[(int)SolriRo.ItemId.RedEnvelope].NameID].textDic[Singleton<Player>.Instance._CurrentLanguage];
             
             string finaltext = string.Format(Singleton<TableManager>.Instance._LocalizationTextTable[2130].textDic[Singleton<Player>.Instance._CurrentLanguage],  
                 Singleton<GlobalDefine>.Instance.DiamondOfRedEnvelope.ToString(), diamond);
@@ -111,7 +111,7 @@ public class UINewYear : BasicUIController
         // zero.
         if (Singleton<Player>.Instance._playerData.GameCoin >= Singleton<GlobalDefine>.Instance.DiamondOfRedEnvelope)
         {
-            Singleton<ItemBagManager>.Instance.UpdateBag(4,1);
+            Singleton<ItemBagManager>.Instance.UpdateBag((int)SolriRo.ItemId.RedEnvelope, 1);
             Singleton<Player>.Instance.gainGameCoin(-Singleton<GlobalDefine>.Instance.DiamondOfRedEnvelope);
         }
         else

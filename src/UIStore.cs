@@ -544,7 +544,7 @@ public class UIStore : BasicUIController
             Player.Instance.gainGameCoin(-GlobalDefine.Instance.DiamondOfMeteor);
             // The item is added to the bag before the popup opens. The popup then offers to use it
             // right away (OnConfirmMeteor) or shows the bag warning (OnWarningItemBag).
-            ItemBagManager.Instance.UpdateBag(1, 1);
+            ItemBagManager.Instance.UpdateBag((int)SolriRo.ItemId.Meteor, 1);
             CloseUI();
 
             TextPopUp textPopUp = UIManager.Instance.GetUIController<TextPopUp>(UITAG.TextPopUp);
@@ -656,7 +656,7 @@ public class UIStore : BasicUIController
         if (Player.Instance._playerData.GameCoin >= GlobalDefine.Instance.DiamondOfCleaner)
         {
             Player.Instance.gainGameCoin(-GlobalDefine.Instance.DiamondOfCleaner);
-            ItemBagManager.Instance.UpdateBag(2, 1);
+            ItemBagManager.Instance.UpdateBag((int)SolriRo.ItemId.DNAclean, 1);
             CloseUI();
 
             TextPopUp textPopUp = UIManager.Instance.GetUIController<TextPopUp>(UITAG.TextPopUp);
@@ -687,7 +687,7 @@ public class UIStore : BasicUIController
         {
             AnalyticsManager.Instance.LogEvent(AnalyticsEventCategory.Shop, "BuyDNAStore", string.Empty, Player.Instance._playerData.GameCoin);
             Player.Instance.gainGameCoin(-GlobalDefine.Instance.DiamondOfStoreDNA);
-            ItemBagManager.Instance.UpdateBag(3, 1);
+            ItemBagManager.Instance.UpdateBag((int)SolriRo.ItemId.DNArestore, 1);
             CloseUI();
 
             TextPopUp textPopUp = UIManager.Instance.GetUIController<TextPopUp>(UITAG.TextPopUp);
@@ -720,7 +720,7 @@ public class UIStore : BasicUIController
         {
             AnalyticsManager.Instance.LogEvent(AnalyticsEventCategory.Shop, "BuyPoison", string.Empty, Player.Instance._playerData.GameCoin);
             Player.Instance.gainGameCoin(-GlobalDefine.Instance.DiamondOfPoison);
-            ItemBagManager.Instance.UpdateBag(0, 1);
+            ItemBagManager.Instance.UpdateBag((int)SolriRo.ItemId.Poison, 1);
             CloseUI();
 
             TextPopUp textPopUp = UIManager.Instance.GetUIController<TextPopUp>(UITAG.TextPopUp);

@@ -195,10 +195,10 @@ public class WorldMapClickReceiver : MonoBehaviour {
             }
             else if (Singleton<GameController>.Instance.CurrentControlState == ControlState.ECS_ControlMeteor)
             {
-                // Item 1 is spent by the meteor; the tap does nothing when the bag has none.
-                if (touchCanceled == false && isMouseDown && Singleton<ItemBagManager>.Instance.CheckItemQuantity(1) > 0)
+                // A meteor is spent; the tap does nothing when the bag has none.
+                if (touchCanceled == false && isMouseDown && Singleton<ItemBagManager>.Instance.CheckItemQuantity((int)SolriRo.ItemId.Meteor) > 0)
                 {
-                    Singleton<ItemBagManager>.Instance.UpdateBag(1, -1);
+                    Singleton<ItemBagManager>.Instance.UpdateBag((int)SolriRo.ItemId.Meteor, -1);
                     Singleton<Player>.Instance._playerData.UsedMeteor++;
                     Singleton<EventViewManager>.Instance.onPerformMeteorEffect(currentOpenTile);
                     Singleton<MonsterViewManager>.Instance.SetMonsterTouchColliderEnable(true);
@@ -223,10 +223,10 @@ public class WorldMapClickReceiver : MonoBehaviour {
             }
             else if (Singleton<GameController>.Instance.CurrentControlState == ControlState.ECS_ControlCleaner)
             {
-                // Item 2 is spent by the cleaner; the tap does nothing when the bag has none.
-                if (touchCanceled == false && isMouseDown && Singleton<ItemBagManager>.Instance.CheckItemQuantity(2) > 0)
+                // A cleaner is spent; the tap does nothing when the bag has none.
+                if (touchCanceled == false && isMouseDown && Singleton<ItemBagManager>.Instance.CheckItemQuantity((int)SolriRo.ItemId.DNAclean) > 0)
                 {
-                    Singleton<ItemBagManager>.Instance.UpdateBag(2, -1);
+                    Singleton<ItemBagManager>.Instance.UpdateBag((int)SolriRo.ItemId.DNAclean, -1);
                     Singleton<EventViewManager>.Instance.onPerformCleanerEffect(currentOpenTile);
                     Singleton<MonsterViewManager>.Instance.SetMonsterTouchColliderEnable(true);
                     int x = (int)(Camera.main.transform.position.x / 1.49f);

@@ -65,7 +65,7 @@ public class windmill : MonoBehaviour {
 
             // achievement check
             int _clickGainEffect = Singleton<GlobalDefine>.Instance.EnergyGainPerClickWindmill[Singleton<Player>.Instance._playerData.WindmillLevel - 1];
-            Singleton<Player>.Instance._playerData.AchievementCounter[5] += _clickGainEffect;
+            Singleton<Player>.Instance._playerData.AchievementCounter[(int)AchievementCounter.Power_With_Love] += _clickGainEffect;
             Singleton<Player>.Instance.achievementChecker(AchievementCounter.Power_With_Love);
 
 
