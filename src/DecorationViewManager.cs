@@ -32,8 +32,8 @@ public class DecorationViewManager : Singleton<DecorationViewManager>
 				{
 					// Expiry is creation time plus lasting span; for a 3 day item created at noon,
 					// it turns to its declined prefab after noon three days later.
-					System.DateTime t = item.Value.CreateTime.Add(item.Value.LastTime);
-					if (System.DateTime.Now.CompareTo(t) <= 0)
+					System.DateTime expiry = item.Value.CreateTime.Add(item.Value.LastTime);
+					if (System.DateTime.Now.CompareTo(expiry) <= 0)
 					{
 						CreateViewObject(item, itemTableData, isDecline: false);
 					}
@@ -54,9 +54,9 @@ public class DecorationViewManager : Singleton<DecorationViewManager>
 	public bool CheckIfExist(CustomVector3 input)
 	{
 		bool result = false;
-		foreach (KeyValuePair<CustomVector3, GameObject> @object in objectList)
+		foreach (KeyValuePair<CustomVector3, GameObject> pair in objectList)
 		{
-			if (input == @object.Key)
+			if (input == pair.Key)
 			{
 				result = true;
 				break;
@@ -118,7 +118,7 @@ public class DecorationViewManager : Singleton<DecorationViewManager>
 	/// </summary>
 	public void PutDecorationObject(Vector3 position)
 	{
-		Singleton<AnalyticsManager>.Instance.LogEvent(AnalyticsEventCategory.Xmas, "DecorationObject", string.Empty, 0L);
+		Singleton<AnalyticsManager>.Instance.LogEvent(AnalyticsEventCategory.Xmas, "DecorationObject", string.Empty, 0);
 		ItemTableData itemTableData = Singleton<TableManager>.Instance._ItemTable[CurrentDecorationID];
 		CustomVector3 customVector = new CustomVector3(position.x, position.y, position.z);
 		System.TimeSpan lastTime = default(System.TimeSpan);
@@ -148,16 +148,16 @@ public class DecorationViewManager : Singleton<DecorationViewManager>
 
 	public void CreateViewObject(KeyValuePair<CustomVector3, DecorationItem> kvp, ItemTableData data, bool isDecline)
 	{
-		string text = string.Empty;
+		string suffix = string.Empty;
 		if (isDecline)
 		{
-			text += "G";
+			suffix += "G";
 		}
 		// Expired decorations load a variant prefab whose name has the suffix "G".
-		GameObject original = Resources.Load<GameObject>(Singleton<GlobalDefine>.Instance.DecorationPrefabPath + data.PrefabName + text);
-		GameObject gameObject = Object.Instantiate(original, base.gameObject.transform.position, base.gameObject.transform.rotation, base.gameObject.transform);
-		gameObject.transform.position = new Vector3(kvp.Key.x, kvp.Key.y, kvp.Key.z);
-		objectList.Add(kvp.Key, gameObject);
+		GameObject prefab = Resources.Load<GameObject>(Singleton<GlobalDefine>.Instance.DecorationPrefabPath + data.PrefabName + suffix);
+		GameObject decoration = Object.Instantiate(prefab, transform.position, transform.rotation, transform);
+		decoration.transform.position = new Vector3(kvp.Key.x, kvp.Key.y, kvp.Key.z);
+		objectList.Add(kvp.Key, decoration);
 	}
 
 	/// <summary>
@@ -166,19 +166,19 @@ public class DecorationViewManager : Singleton<DecorationViewManager>
 	public void OnRemoveRecycle(GameObject garbage)
 	{
 		CustomVector3 customVector = null;
-		foreach (KeyValuePair<CustomVector3, GameObject> @object in objectList)
+		foreach (KeyValuePair<CustomVector3, GameObject> pair in objectList)
 		{
-			if (@object.Value == garbage)
+			if (pair.Value == garbage)
 			{
-				customVector = @object.Key;
+				customVector = pair.Key;
 			}
 		}
 		if (customVector != null)
 		{
 			objectList.Remove(customVector);
 			Singleton<Player>.Instance._playerData.Decorations.Remove(customVector);
-			Vector3 vector = Camera.main.WorldToViewportPoint(garbage.transform.position);
-			Vector3 screenPosition = new Vector3(vector.x * (float)Camera.main.pixelWidth, vector.y * (float)Camera.main.pixelHeight, 0f);
+			Vector3 viewportPoint = Camera.main.WorldToViewportPoint(garbage.transform.position);
+			Vector3 screenPosition = new Vector3(viewportPoint.x * Camera.main.pixelWidth, viewportPoint.y * Camera.main.pixelHeight, 0f);
 			// A 25% chance of one coin, otherwise 5000 energy.
 			if (UnityEngine.Random.value < 0.25f)
 			{

@@ -39,23 +39,23 @@ public class EndingLayout : BasicUIController
 
         Singleton<Player>.Instance.achievementChecker(AchievementCounter.The_Origin);
         Singleton<AnalyticsManager>.Instance.LogEvent(AnalyticsEventCategory.Ending, "Ending", "Clean",0);
-		foreach (EventData current in Singleton<Player>.Instance._EventManager._EventDataList)
+		foreach (EventData eventData in Singleton<Player>.Instance._EventManager._EventDataList)
 		{
-			current._Expired = true;
+			eventData._Expired = true;
 		}
 		List<TileGround> allTileGround = Singleton<Player>.Instance.GetAllTileGround();
-		foreach (TileGround current2 in allTileGround)
+		foreach (TileGround tile in allTileGround)
 		{
-			current2.RemoveEffect(TileGroundEffectType.Ape);
-			current2.RemoveEffect(TileGroundEffectType.Hotel);
-			current2.RemoveEffect(TileGroundEffectType.Reserve);
-			current2._TileGroundData._Toxic = 0;
+			tile.RemoveEffect(TileGroundEffectType.Ape);
+			tile.RemoveEffect(TileGroundEffectType.Hotel);
+			tile.RemoveEffect(TileGroundEffectType.Reserve);
+			tile._TileGroundData._Toxic = 0;
 		}
 		Singleton<ToxicEffectControl>.Instance.SetToxicEffectDirty();
-		List<MonsterData> monsterDataByID = Singleton<Player>.Instance.GetMonsterDataByID((int)SolriRo.MonsterId.Ape);
-		for (int i = 0; i < monsterDataByID.Count; i++)
+		List<MonsterData> apes = Singleton<Player>.Instance.GetMonsterDataByID((int)SolriRo.MonsterId.Ape);
+		for (int i = 0; i < apes.Count; i++)
 		{
-			monsterDataByID[i].Die();
+			apes[i].Die();
 		}
         Singleton<Player>.Instance._playerData.IsEnd = true;
         // The UI closes before the rating popup opens, which is shown only to players who have not

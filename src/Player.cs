@@ -1015,9 +1015,9 @@ public class Player : Singleton<Player> {
 		// Shows the search formula scaled by 1.5 and treated as seconds; hours appear only when
 		// nonzero.
 		int restSpendTime = (int)((allMonsterData.Count / 20 * 600 + allMonsterData.Count / 5 * 300 + (allMonsterData.Count + 2) * 40)*1.5 );
-		int hours = (int)restSpendTime / 3600;
-		int minutes = (int)(restSpendTime % 3600) / 60;
-		int seconds = (int)(restSpendTime % 3600) % 60;
+		int hours = restSpendTime / 3600;
+		int minutes = (restSpendTime % 3600) / 60;
+		int seconds = (restSpendTime % 3600) % 60;
 
 		if ( hours > 0) {
 			return string.Format ("{0:00}:{1:00}:{2:00}", hours, minutes, seconds);

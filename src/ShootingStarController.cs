@@ -80,34 +80,34 @@ public class ShootingStarController
 
         // It starts 50 px above the top and ends 100 px below the bottom, so it enters and leaves
         // off screen.
-        Vector3 vec = Camera.main.ScreenToWorldPoint(new Vector3(startPoint, Camera.main.pixelHeight + 50));
+        Vector3 startWorldPoint = Camera.main.ScreenToWorldPoint(new Vector3(startPoint, Camera.main.pixelHeight + 50));
 
-        Vector3 vec2 = Camera.main.ScreenToWorldPoint(new Vector3(endPoint, -100));
+        Vector3 endWorldPoint = Camera.main.ScreenToWorldPoint(new Vector3(endPoint, -100));
 
         // The int overloads of Range are used, so the upper bound is excluded: speed is 5 to 19
-        // and angel is 1 or 2.
-        float angel = UnityEngine.Random.Range(1, 3);
+        // and angle is 1 or 2.
+        float angle = UnityEngine.Random.Range(1, 3);
         float speed = UnityEngine.Random.Range(5, 20);
 
         shootingStar = GameObject.Instantiate(Singleton<GlobalDefine>.Instance.shootingStarPrefab);
-        shootingStar.transform.position = new Vector3(vec.x, vec.y, -100);
-        endPosition = new Vector3(vec2.x, vec2.y, -100);
+        shootingStar.transform.position = new Vector3(startWorldPoint.x, startWorldPoint.y, -100);
+        endPosition = new Vector3(endWorldPoint.x, endWorldPoint.y, -100);
 
         int angleOrientation = 1;
-        Vector2 vector2 = new Vector2(-1, -0.9f);
+        Vector2 heading = new Vector2(-1, -0.9f);
 
         // The sprite's default heading is (-1, -0.9). Left-side starts mirror the sprite and the
         // heading, and reverse the rotation sign.
         if (startPoint <= Camera.main.pixelWidth / 2)
         {
             shootingStar.GetComponent<SpriteRenderer>().flipX = true;
-            vector2 = new Vector2(1, -0.9f);
+            heading = new Vector2(1, -0.9f);
 
             angleOrientation = -1;
         }
 
-        Vector2 vector = new Vector2(vec2.x - vec.x, vec2.y - vec.y);
-        shootingStar.transform.Rotate(0, 0, Vector2.Angle(vector2, vector) * angleOrientation);
+        Vector2 direction = new Vector2(endWorldPoint.x - startWorldPoint.x, endWorldPoint.y - startWorldPoint.y);
+        shootingStar.transform.Rotate(0, 0, Vector2.Angle(heading, direction) * angleOrientation);
 
         shootingStar.GetComponent<ShootingStarObject>().Init(speed, endPosition);
     }

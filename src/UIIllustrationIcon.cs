@@ -51,10 +51,10 @@ public class UIIllustrationIcon : MonoBehaviour
 				NumberText.gameObject.SetActive(false);
 				// Appear uses the undiscovered artwork; ids are padded to three digits, e.g.
 				// Icon_007_Undiscover.
-				string resURL1 = string.Format("MonsterIcon/Icon_{0:000}_Undiscover", monsterID);
-				Sprite icon = Resources.Load<Sprite>(resURL1);
+				string appearPath = string.Format("MonsterIcon/Icon_{0:000}_Undiscover", monsterID);
+				Sprite appearIcon = Resources.Load<Sprite>(appearPath);
 				// A missing resource keeps the previous sprite instead of blanking the icon.
-				if (icon) IconImage.sprite = icon;
+				if (appearIcon) IconImage.sprite = appearIcon;
 				break;
 			// Disappear and Undiscover both show the number over the empty sprite.
 			case MonsterState.Disappear:
@@ -63,15 +63,15 @@ public class UIIllustrationIcon : MonoBehaviour
 				break;
 			case MonsterState.Discover:
 				NumberText.gameObject.SetActive(false);
-				string resURL3 = string.Format("MonsterIcon/Icon_{0:000}", monsterID);
-				Sprite icon2 = Resources.Load<Sprite>(resURL3);
-				if (icon2) IconImage.sprite = icon2;
+				string discoverPath = string.Format("MonsterIcon/Icon_{0:000}", monsterID);
+				Sprite discoverIcon = Resources.Load<Sprite>(discoverPath);
+				if (discoverIcon) IconImage.sprite = discoverIcon;
 				break;
 			case MonsterState.Extinct:
 				NumberText.gameObject.SetActive(false);
-				string resURL4 = string.Format("MonsterIcon/Icon_{0:000}_Extinct", monsterID);
-				Sprite icon3 = Resources.Load<Sprite>(resURL4);
-				if (icon3) IconImage.sprite = icon3;
+				string extinctPath = string.Format("MonsterIcon/Icon_{0:000}_Extinct", monsterID);
+				Sprite extinctIcon = Resources.Load<Sprite>(extinctPath);
+				if (extinctIcon) IconImage.sprite = extinctIcon;
 				break;
 			case MonsterState.Undiscover:
 				NumberText.gameObject.SetActive(true);

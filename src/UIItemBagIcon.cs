@@ -22,7 +22,7 @@ public class UIItemBagIcon : MonoBehaviour
 		//set sprite
 		
 		ItemTableData item = TableManager.Instance._ItemTable[ID];
-		Sprite sprite = Resources.Load<Sprite>("ItemIcon/" + item.ImageName.ToString());
+		Sprite sprite = Resources.Load<Sprite>("ItemIcon/" + item.ImageName);
 		if (sprite != null)
 		{
 			icon.sprite = sprite;

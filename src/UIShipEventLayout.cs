@@ -286,9 +286,9 @@ public class UIShipEventLayout : BasicUIController
 						AvgPos += T.transform.position;
 					}
 					AvgPos = AvgPos / CombineDataCache.TileList.Count;
-					TileGround test  = CombineDataCache.TileList[0];
+					TileGround firstTile = CombineDataCache.TileList[0];
 					Camera.main.GetComponent<MoveCamera>().CameraFocus((Vector2)(AvgPos + new Vector3(-5,0,0)),7f,1.5f);
-					Singleton<UIManager>.Instance.worldMapGrid.DisplayAreaGrid(test._CoorX,test._CoorY,CombineDataCache);
+					Singleton<UIManager>.Instance.worldMapGrid.DisplayAreaGrid(firstTile._CoorX,firstTile._CoorY,CombineDataCache);
 				}
 				else
 				{
@@ -469,16 +469,16 @@ public class UIShipEventLayout : BasicUIController
 		}
 		else
 		{
-			int temp = E.Parameter + 10;
-			if(temp > 90)
+			int price = E.Parameter + 10;
+			if(price > 90)
 			{
-				temp = 90;
+				price = 90;
 			}
-			else if(temp < 20)
+			else if(price < 20)
 			{
-				temp = 20;
+				price = 20;
 			}
-			return temp;
+			return price;
 		}
 	}
 

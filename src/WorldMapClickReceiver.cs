@@ -214,7 +214,7 @@ public class WorldMapClickReceiver : MonoBehaviour {
                     Singleton<AnalyticsManager>.Instance.LogEvent(AnalyticsEventCategory.Shop
                         , "AfterMeteorite"
                         , string.Empty
-                        , (long)Singleton<Player>.Instance._playerData.UsedMeteor);
+                        , Singleton<Player>.Instance._playerData.UsedMeteor);
                     Singleton<AnalyticsManager>.Instance.LogEvent(AnalyticsEventCategory.Shop
                         , "AfterMeteorite"
                         , currentOpenTile._AreaTag.ToString()
@@ -335,17 +335,17 @@ public class WorldMapClickReceiver : MonoBehaviour {
                         Singleton<ItemBagManager>.Instance.UpdateBag(Singleton<GameController>.Instance.ControlParameter, -1);
                         Vector3 touchPlace = Camera.main.ScreenToWorldPoint(touches[0].position);
                         if (Singleton<TableManager>.Instance._ItemTable[Singleton<GameController>.Instance.ControlParameter].param1 == "1") {
-                            GameObject o = Instantiate(Resources.Load<GameObject>("ChineseNewYear/FieryTree")) as GameObject;
+                            GameObject o = Instantiate(Resources.Load<GameObject>("ChineseNewYear/FieryTree"));
                             o.transform.position = new Vector3(touchPlace.x, touchPlace.y, touchPlace.y);
                         }
                         else if (Singleton<TableManager>.Instance._ItemTable[Singleton<GameController>.Instance.ControlParameter].param1 == "2")
                         {
-                            GameObject o = Instantiate(Resources.Load<GameObject>("ChineseNewYear/Firecracker")) as GameObject;
+                            GameObject o = Instantiate(Resources.Load<GameObject>("ChineseNewYear/Firecracker"));
                             o.transform.position = new Vector3(touchPlace.x, touchPlace.y, touchPlace.y);
                         }
                         else if (Singleton<TableManager>.Instance._ItemTable[Singleton<GameController>.Instance.ControlParameter].param1 == "3")
                         {
-                            GameObject o = Instantiate(Resources.Load<GameObject>("ChineseNewYear/Fireworks")) as GameObject;
+                            GameObject o = Instantiate(Resources.Load<GameObject>("ChineseNewYear/Fireworks"));
                             o.transform.position = new Vector3(touchPlace.x, touchPlace.y, touchPlace.y);
                         }
                         Singleton<MonsterViewManager>.Instance.SetMonsterTouchColliderEnable(true);
@@ -371,8 +371,8 @@ public class WorldMapClickReceiver : MonoBehaviour {
                     CustomVector3 resetSnowman = null;
                     Vector3 mousePosition = Camera.main.ScreenToWorldPoint(touches[0].position);
                     Vector3 summonPosition = new Vector3(mousePosition.x, mousePosition.y, 0);
-                    Vector2 coor2 = PointToCoordinate(mousePosition.x, mousePosition.y);
-                    TileGround focusGround = Singleton<Player>.Instance.GetTileByCoordinate((int)coor2.x, (int)coor2.y) ?? currentOpenTile;
+                    Vector2 tappedCoor = PointToCoordinate(mousePosition.x, mousePosition.y);
+                    TileGround focusGround = Singleton<Player>.Instance.GetTileByCoordinate((int)tappedCoor.x, (int)tappedCoor.y) ?? currentOpenTile;
 
                     // Hex coordinates of the tapped point; a release off the map falls back to the
                     // pressed tile.
@@ -387,7 +387,7 @@ public class WorldMapClickReceiver : MonoBehaviour {
                             Vector2 coor = PointToCoordinate(deco.Key.x, deco.Key.y);
                             // A snowman on the tapped tile wins at once; otherwise the first
                             // neighbouring tile holding one becomes the target ground.
-                            if (coor == coor2)
+                            if (coor == tappedCoor)
                             {
                                 ExistSnowman = true;
                                 resetSnowman = deco.Key;
@@ -414,7 +414,7 @@ public class WorldMapClickReceiver : MonoBehaviour {
                     }
 
                     GameObject obj = Resources.Load<GameObject>(Singleton<GlobalDefine>.Instance.DecorationPrefabPath + "Elf");
-                    GameObject elf = Instantiate(obj) as GameObject;
+                    GameObject elf = Instantiate(obj);
                     elf.transform.position = new Vector3(summonPosition.x, summonPosition.y, 0f);
                     // resetSnowman is null and the summon point is the tap when no snowman was
                     // found; the animator trigger tells the two cases apart.
