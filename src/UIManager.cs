@@ -314,7 +314,7 @@ public class UIManager : Singleton<UIManager>
 	}
 
 	/// <summary>
-	/// Raises the skip button.
+	/// The skip button: skips the opening while it plays.
 	/// </summary>
 	public void OnClickSkip()
 	{

@@ -20,7 +20,7 @@ public class WorldMapGrid : MonoBehaviour {
 	void Start () {
         foreach ( var tile in Singleton<Player>.Instance.GetAllTileGround()){
             Vector3 position = new Vector3(tile.gameObject.transform.position.x, tile.gameObject.transform.position.y, 0.0f);
-            GameObject grid = Instantiate(_GridPrefab,position, base.gameObject.transform.rotation, base.gameObject.transform);
+            GameObject grid = Instantiate(_GridPrefab,position, transform.rotation, transform);
             // The key expects y to stay below 1000; Update splits it back apart with / 1000 and %
             // 1000.
             _Grids.Add(tile._CoorX * 1000 + tile._CoorY, grid.GetComponent<SpriteRenderer>());

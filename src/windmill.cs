@@ -58,8 +58,8 @@ public class windmill : MonoBehaviour {
 
             gameObject.GetComponent<Animator>().speed = 2;
             Vector3 pos = Camera.main.WorldToViewportPoint(gameObject.transform.position);       
-            Vector3 pos2 = new Vector3(pos.x * Camera.main.pixelWidth, pos.y * Camera.main.pixelHeight, 0);
-            Singleton<UIManager>.Instance.PlayEnergyEffect(pos2, Random.Range(2, 5));
+            Vector3 screenPos = new Vector3(pos.x * Camera.main.pixelWidth, pos.y * Camera.main.pixelHeight, 0);
+            Singleton<UIManager>.Instance.PlayEnergyEffect(screenPos, Random.Range(2, 5));
 
             Singleton<AudioManager>.Instance.PlayWindmillSoundEffect();
 
