@@ -13,8 +13,8 @@ public class UINewYear : BasicUIController
     public Animator RedEnvelopeIcon;
 
     /// <summary>
-    /// Fills the localized texts in the current language and shows how many red envelopes the player
-    /// holds.
+    /// Fills the localized texts in the current language and shows how many red envelopes the
+    /// player holds.
     /// </summary>
     public void UpdateUI()
     {
